@@ -1,0 +1,19 @@
+namespace Peldador.TransApplet70.MatchingEngineBF70
+{
+	/// <summary>
+	/// Summary description for matchingEngineBFTrain.
+	/// </summary>
+	public class MatchingEngineBFTrain
+	{
+        internal MatchingEngineBF abmbiln;
+        internal MatchingEngineBFLayer meLayer;
+		/// <summary>
+		/// Keeps the owning engine and builds a matching layer bound to that same engine.
+		/// </summary>
+		public MatchingEngineBFTrain(MatchingEngineBF abmbiln1)
+		{
+            abmbiln = abmbiln1;
+            meLayer = new MatchingEngineBFLayer(abmbiln);
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using System.Windows.Forms;
+
+namespace Peldador.TransApplet80.FlvFinderInput80
+{
+    /// <summary>
+    /// FileInput is an ASCII file containing multiple lines.  Each line is:
+    /// the absolute path/name of the training image, 
+    /// Abm Id, x, y, w, and h of the step object in that image.
+    /// </summary>
+    class abmInputLayerFileSegmented : abmInputLayerFileLow
+    {
+        FlvFinderInput80 p1;
+
+        /// <summary>
+        /// This constructor defines the Parent object.
+        /// </summary>
+        /// <param name="a1"></param>
+        public abmInputLayerFileSegmented(FlvFinderInput80 a1) : 
+            base(a1)
+        {
+            // The base class receives the same parent; this copy keeps it for the validation
+            // steps.
+            p1 = a1;
+        }
+
+        /// <summary>
+        /// input file is passed in.
+        /// </summary>
+        public void setFileInput(string sKeySegment1)
+        {
+            // Status starts true so each step can only clear it; the early returns read this flag.
+            p1.abmil.setFileInputNameStatus(true);
+            p1.abmil.setFileInputPointer(0);
+
+            // Trim throws if the argument is null before step2 can test for null.
+            string sTmp = sKeySegment1.Trim();
+
+            step2(sTmp);
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            sTmp = step3(sTmp);
+
+            step4(sTmp);
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            step5(sTmp);
+
+            // Steps 6 to 12 come from the base class and read the name stored by step5.
+            step6_getContent(sTmp);
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            // the initial processing is done, proceed with reading
+
+            step7_AssignLine(sTmp, NLines);
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            N = step8_readN();
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            step9_getBlockCount();
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            step10_getBlock();
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+
+            // The segmented restructure and print replace the plain ones used by
+            // abmInputLayerFile.
+            step12_Restructure_Segmented();
+
+            if (p1.abmil.getFileInputNameStatus() == false)
+                return;
+
+            step11_print_Segmented();
+            p1.abmil.setFileInputNameStatus(true);
+
+            // The list is handed over only after every step has kept the status true.
+            p1.abmil.setFileInputList(blocks);
+        }
+
+        /// <summary>
+        /// step 2: check if key segment is essentially empty
+        /// </summary>
+        /// <param name="sKeySegment1"></param>
+        void step2(string sKeySegment1)
+        {
+            if (sKeySegment1 == null)
+            {
+                p1.abmil.setFileInputNameStatus(false);
+                p1.ftbConsole.setText("Selected input file does not exist!\n");
+            }
+            // After Trim, " " and "  " cannot occur; "nullnull" is rejected as empty.
+            if (sKeySegment1.CompareTo("") == 0 ||
+                sKeySegment1.CompareTo(" ") == 0 ||
+                sKeySegment1.CompareTo("  ") == 0 ||
+                sKeySegment1.CompareTo("nullnull") == 0 ||
+                sKeySegment1.Length == 0)
+            {
+                p1.abmil.setFileInputNameStatus(false);
+                p1.ftbConsole.setText("Selected input file does not exist!\n");
+            }
+        }
+
+        /// <summary>
+        /// step 3: Convert Relative to absolute path
+        /// by simple concatenation
+        /// </summary>
+        /// <param name="sKeySegment1"></param>
+        string step3(string sKeySegment1)
+        {
+            string sTmp = sKeySegment1;
+            // Strings shorter than two characters cannot start with ".\" and Substring(0, 2) would
+            // throw.
+            if (sTmp.Length < 2)
+                return sTmp;
+            string sT1 = sTmp.Substring(0, 2);
+            string sT2 = sTmp.Substring(2, sTmp.Length - 2);
+            if (sT1.CompareTo(@".\") == 0)
+            {
+                string t = System.IO.Directory.GetCurrentDirectory();
+                return t + @"\" + sT2;
+            }
+            return sKeySegment1;
+        }
+
+        /// <summary>
+        /// step 4: check if file exist
+        /// </summary>
+        /// <param name="sTmp"></param>
+        void step4(string sTmp)
+        {
+            if (System.IO.File.Exists(sTmp) == false)
+            {
+                p1.abmil.setFileInputNameStatus(false);
+                p1.ftbConsole.setText("Selected input file does not exist!\n");
+            }
+        }
+
+        /// <summary>
+        /// step 5: update file
+        /// </summary>
+        /// <param name="sTmp"></param>
+        void step5(string sTmp)
+        {
+            p1.abmil.setFileInputName(sTmp);
+            p1.abmil.setFileInputNameStatus(true);
+            p1.ftbConsole.setText("Set input file.\n");
+        }
+    }
+}
