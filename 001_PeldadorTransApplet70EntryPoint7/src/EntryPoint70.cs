@@ -1,6 +1,10 @@
 using System.Drawing;
 
 namespace Peldador.TransApplet70.EntryPoint70{
+	using Peldador.TransApplet70.ImageSignature70;
+	using Peldador.TransApplet70.Results_1N;
+	using BatchParameters = Peldador.TransApplet70.TransAppletParameters.TranaAppletParameters;
+
 	public interface I_Batch{
 		void setExecutionCode(int x);
 		int getExecutionCode();

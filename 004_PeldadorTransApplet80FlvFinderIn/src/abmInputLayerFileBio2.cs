@@ -8,7 +8,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
     /// the absolute path/name of the training image, 
     /// Bio Abm Id, x, y, w, and h of the biometrics object in that image.
     /// </summary>
-    class abmInputLayerFileBio2 : abmInputLayerFileLowBio2
+    class abmInputLayerFileBio2 : abmInputLayerFileLow
     {
         FlvFinderInput80 p1;
 

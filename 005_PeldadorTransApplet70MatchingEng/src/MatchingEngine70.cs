@@ -1,16 +1,16 @@
 using System.Windows.Forms;
 
-using Peldador.TransApplet70.Helper70;
-using Peldador.TransApplet70.ImageSignature70;
-using Peldador.TransApplet70.MatchingEngineTraining70;
-using Peldador.TransApplet70.MatchingEngineTrainingBF70;
-using Peldador.TransApplet70.ImageLibrary70;
-using Peldador.TransApplet70.Results_1N;
-
 using System.Drawing.Printing;
 
 namespace Peldador.TransApplet70.MatchingEngine70
 {
+    using Peldador.TransApplet70.Helper70;
+    using Peldador.TransApplet70.ImageSignature70;
+    using Peldador.TransApplet70.MatchingEngineTraining70;
+    using Peldador.TransApplet70.MatchingEngineTrainingBF70;
+    using Peldador.TransApplet70.ImageLibrary70;
+    using Peldador.TransApplet70.Results_1N;
+
     /// <summary>
     /// Summary description for MatchingEngine.
     /// </summary>

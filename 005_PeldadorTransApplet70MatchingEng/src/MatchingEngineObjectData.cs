@@ -2,14 +2,14 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 
-using Peldador.TransApplet70.Helper70;
-using Peldador.TransApplet70.ImageSignature70;
-using Peldador.TransApplet70.ImageLibrary70;
-using Peldador.TransApplet70.Results_1N;
-using Peldador.TransApplet70.MatchingEngineTraining70;
-
 namespace Peldador.TransApplet70.MatchingEngine70
 {
+	using Peldador.TransApplet70.Helper70;
+	using Peldador.TransApplet70.ImageSignature70;
+	using Peldador.TransApplet70.ImageLibrary70;
+	using Peldador.TransApplet70.Results_1N;
+	using Peldador.TransApplet70.MatchingEngineTraining70;
+
 	/// <summary>
 	/// MatchingEngine.
 	/// This in an object for testing the setting and comparing set of images.
