@@ -84,5 +84,39 @@ namespace Peldador.TransApplet70.ImageLibrary70
         public int getPrimaryLibraryLimit() { return templates.Count; }
         public int getSecondaryLibraryLimit() { return 0; }
 
+        /// <summary>
+        /// The pairs of signatures that a match file names, one "ID1 tab ID2" a line, in the library
+        /// file a1File; lines with an ID the library lacks are skipped. Null, with a message, when
+        /// a file cannot be read or no pair is left. Both trainings learn from these pairs.
+        /// </summary>
+        internal static List<abmBioLayerBioTemplate[]> readPairs(string a1File, string matchFile, RichTextBox display)
+        {
+            ImageLibrary lib = new ImageLibrary(display);
+            if (!lib.load(a1File))
+                return null;
+
+            Dictionary<string, abmBioLayerBioTemplate> byID = new Dictionary<string, abmBioLayerBioTemplate>();
+            foreach (abmBioLayerBioTemplate t in lib.templates)
+                byID[t.getID()] = t;
+
+            List<abmBioLayerBioTemplate[]> pairs = new List<abmBioLayerBioTemplate[]>();
+            if (File.Exists(matchFile))
+            {
+                foreach (string line in File.ReadAllLines(matchFile))
+                {
+                    string[] ids = line.Split('\t');
+                    if (ids.Length >= 2 && byID.TryGetValue(ids[0].Trim(), out abmBioLayerBioTemplate a)
+                        && byID.TryGetValue(ids[1].Trim(), out abmBioLayerBioTemplate b))
+                        pairs.Add(new[] { a, b });
+                }
+            }
+
+            if (pairs.Count == 0)
+            {
+                lib.msg.appendText("Match file, " + matchFile + ", has no pair of " + a1File + "!\n");
+                return null;
+            }
+            return pairs;
+        }
     }
 }

@@ -18,6 +18,11 @@ namespace Peldador.TransApplet70.MatchingEngineTraining70
                 points[k] = new List<int[]>();
         }
 
+        internal void add(int k, int x, int gap)
+        {
+            points[k].Add(new[] { x, gap });
+        }
+
         /// <summary>
         /// The largest gap learned at k among the points with x' &lt;= x; where there is none, the
         /// gap of the point with the smallest x'.
