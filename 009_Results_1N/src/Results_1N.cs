@@ -11,7 +11,6 @@ namespace Peldador.TransApplet70.Results_1N
     {
         // The columns in the order of a result line: ID, path, name, score, x, y, w, h.
         private List<string>[] columns = new List<string>[8];
-        private RichTextBox display;
 
         public Results_1N()
         {
@@ -19,9 +18,11 @@ namespace Peldador.TransApplet70.Results_1N
                 columns[c] = new List<string>();
         }
 
+        /// <summary>
+        /// The engines hand in their display; a result writes nothing to it.
+        /// </summary>
         public Results_1N(RichTextBox display1) : this()
         {
-            display = display1;
         }
 
         public void addImageID(string s) { columns[0].Add(s); }
@@ -44,7 +45,7 @@ namespace Peldador.TransApplet70.Results_1N
         /// </summary>
         public Results_1N sort()
         {
-            Results_1N r = new Results_1N(display);
+            Results_1N r = new Results_1N();
             foreach (int i in Enumerable.Range(0, columns[3].Count).OrderByDescending(i => long.Parse(columns[3][i])))
                 for (int c = 0; c < columns.Length; c++)
                     r.columns[c].Add(columns[c][i]);
