@@ -99,14 +99,19 @@ namespace Tests
         [Fact]
         public void BadJobsAndArgumentsAreRefused()
         {
-            Dos dos = Load("9\t\t\t\t\t\t", "1\t" + t.Dir + "\t\t" + t.File("library.txt") + "\t\t\t");
-            Assert.False(dos.ImageFinderForDos(3));
-            Assert.Contains("Batch job 3 does not exist!", dos.toString());
+            Dos dos = Load("9\t\t\t\t\t\t", "1\t" + t.Dir + "\t\t\t\t\t",
+                "2\t\t\t" + t.Library + "\t\t" + t.File("b1.txt") + "\t" + t.Match);
+            Assert.False(dos.ImageFinderForDos(4));
+            Assert.Contains("Batch job 4 does not exist!", dos.toString());
             Assert.False(dos.ImageFinderForDos(1));
             Assert.Contains("Unknown execution code, 9!", dos.toString());
-            Assert.False(File.Exists(t.File("library.txt")));
 
-            Assert.Equal(2, Start(new string[0], out string printed));
+            Assert.Equal(1, Start(new[] { t.File("batch.txt"), "2", "3" }, out string printed));
+            Assert.Contains("Signature library failed.", printed);
+            Assert.Contains("Key image, , cannot be read!", printed);
+            Assert.False(File.Exists(t.File("b1.txt")));
+
+            Assert.Equal(2, Start(new string[0], out printed));
             Assert.StartsWith("Usage: Dos70.exe <batch file> <job>...", printed);
         }
     }
