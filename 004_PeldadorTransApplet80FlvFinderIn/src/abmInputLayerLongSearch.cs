@@ -32,9 +32,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 return;
             }
 
-            // A leading ".\" is taken from the current directory, as in abmInputLayerSearch.
-            if (sTmp.StartsWith(@".\"))
-                sTmp = Directory.GetCurrentDirectory() + @"\" + sTmp.Substring(2);
+            // A leading ".\" is taken from the current directory, by the search layer's own step.
+            sTmp = p1.abmil.abmsr.step3(sTmp);
 
             if (!Directory.Exists(sTmp))
             {

@@ -79,7 +79,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// by simple concatenation
         /// </summary>
         /// <param name="sKeySegment1"></param>
-        string step3(string sKeySegment1)
+        internal string step3(string sKeySegment1)
         {
             string sTmp = sKeySegment1;
             if (sTmp.Length < 2)
