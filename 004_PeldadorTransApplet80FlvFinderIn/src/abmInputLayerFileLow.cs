@@ -124,6 +124,7 @@ internal class abmInputLayerFileLow
     }
     catch ( Exception )
     {
+      fr.Close();
       a.f.setText( "Cannot read from file: " + sTmp + "\n" );
 
       a.abmil.setFileInputNameStatus( false );
@@ -191,11 +192,12 @@ internal class abmInputLayerFileLow
   {
     lines = null;
     lines = new string[NumOfLine];
+    StreamReader        fr = null;
 
     try
     {
       FileInfo    fi = new FileInfo( sFileName );
-      StreamReader        fr = fi.OpenText();
+      fr = fi.OpenText();
 
       string sLine = null;
       int Nline = 0;
@@ -217,6 +219,7 @@ internal class abmInputLayerFileLow
     }
     catch ( Exception e )
     {
+      fr?.Close();
       a.f.setText( "Cannot read from file: " + sFileName + "\n" + " or array index out of bound!\n" );
 
       a.abmil.setFileInputNameStatus( false );

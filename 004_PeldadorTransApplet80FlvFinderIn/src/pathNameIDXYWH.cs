@@ -234,6 +234,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// </summary>
         void init()
         {
+            fileExist = false;
             path = "NoFile";
             name = "NoFile";
             absolutePath = "NoFile";

@@ -81,8 +81,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 name = this.getFileName(absolutePath);
                 //psuedo the ID - this can be changed in the future
                 int k = name.LastIndexOf('.');
-                // For example "clip01.flv" gives the ID "clip01".
-                ID = name.Substring(0, k); //take away extension
+                // For example "clip01.flv" gives the ID "clip01"; a name with no dot is the ID whole.
+                ID = k < 0 ? name : name.Substring(0, k); //take away extension
 
             }
             catch (Exception e)
