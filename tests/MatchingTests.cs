@@ -46,11 +46,19 @@ namespace Tests
             return rows.Select(f => f[0]).ToArray();
         }
 
-        private ImageLibrary Library()
+        private ImageLibrary Library(string file)
         {
             ImageLibrary lib = new ImageLibrary(t.Display);
-            Assert.True(lib.load(t.Library));
+            Assert.True(lib.load(file));
             return lib;
+        }
+
+        /// <summary>
+        /// A library whose one template is shorter than the trained ones.
+        /// </summary>
+        private ImageLibrary ShortLibrary()
+        {
+            return Library(t.Write("short.txt", "s\td/\ts.png\t0\t0\t4\t4\t10\n"));
         }
 
         private void AssertNMFilesWritten(string b1)
@@ -58,6 +66,8 @@ namespace Tests
             Assert.Contains("twin.png", File.ReadAllText(b1));
             Assert.Contains("<img", File.ReadAllText(t.File("b1.html")));
             Assert.Contains("<A HREF", File.ReadAllText(t.File("b1.htm")));
+            Assert.Matches("</body>\\s*</html>\\s*$", File.ReadAllText(t.File("b1.html")));
+            Assert.Matches("</body>\\s*</html>\\s*$", File.ReadAllText(t.File("b1.htm")));
             Assert.Contains("Total Number of Matches", t.Display.Text);
         }
 
@@ -72,16 +82,24 @@ namespace Tests
         [Fact]
         public void BioFilterFindsTheTwinInTheLibrary()
         {
-            bf.setLibrary(Library());
+            bf.setLibrary(Library(t.Library));
             Assert.Equal(new[] { "key", "twin" }, IDs(bf.findMatch_BF(gen.getSignature(t.Key))));
 
             bf.setSignature(gen.getSignature(t.Twin));
             Assert.Equal(new[] { "twin", "key" }, IDs(bf.findMatch_BF()));
+
+            // A failed search leaves no earlier result behind.
+            bf.setLibrary(ShortLibrary());
+            Assert.Empty(IDs(bf.findMatch_BF(gen.getSignature(t.Key))));
+            Assert.Contains("Image Template MisMatch", t.Display.Text);
         }
 
         [Fact]
         public void BioFilterMatchesTwoLibraryFiles()
         {
+            Assert.True(bf.findMatchNM(t.Library, t.Library, t.File("nodot")));
+            Assert.True(File.Exists(t.File("nodot.htm")));
+
             string b1 = t.File("b1.txt");
             Assert.True(bf.findMatchNM(t.Library, t.Library, b1));
             AssertNMFilesWritten(b1);
@@ -107,7 +125,7 @@ namespace Tests
         [Fact]
         public void NeuralFilterFindsTheTwinInTheLibrary()
         {
-            nf.setLibrary(Library());
+            nf.setLibrary(Library(t.Library));
             Assert.Equal(new[] { "key", "twin" }, IDs(nf.findMatch(gen.getSignature(t.Key))));
 
             nf.setSignature(gen.getSignature(t.Twin));
@@ -126,7 +144,7 @@ namespace Tests
         public void NeuralFilterMatchesALibraryFileWithALibraryInMemory()
         {
             string b1 = t.File("b1.txt");
-            Assert.True(nf.findMatchNM(t.Library, Library(), b1));
+            Assert.True(nf.findMatchNM(t.Library, Library(t.Library), b1));
             AssertNMFilesWritten(b1);
         }
 

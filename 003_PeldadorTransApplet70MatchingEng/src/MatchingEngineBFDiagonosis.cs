@@ -84,11 +84,14 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
       }
       catch (Exception e)
       {
+         b1.Dispose();
          appendLine(e.ToString());
          return -2;
       }
 
-      return runDiagonosis(b1, b2);
+      using (b1)
+      using (b2)
+         return runDiagonosis(b1, b2);
    }//end of runDiagnasis
 
    private int runDiagonosis(ImageSignature i1, ImageSignature i2) {

@@ -23,6 +23,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         public MatchingEngineBFLayer(MatchingEngineBF abmbln1) : base(abmbln1)
         {
             meo = new MatchingEngineBFObject(abmbln1);
+            meo.me = this;
 
             abmbilFile = new abmBioLayerBioFile(abmbln.msg);
             abmbilnsc = new abmBioLayerBioScore(this);
@@ -210,7 +211,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         public bool findMatch()
         {
             bool bFlag = check_Train_Lib();
-            if (!bFlag)
+            if (!bFlag || !HasSignature)
                 return false;
 
             return match_1ToN(imgSig);
@@ -352,9 +353,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                 return false;
             }
 
-            // The inner result is ignored: once training input is accepted, this returns true even
-            // if the search itself reported failure.
-            return true;
+            return bFlag;
         }
 
         public Results_1N.Results_1N match_1To1(ImageSignature sig, ImageSignature sig1)

@@ -600,13 +600,6 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             y1 = me.imgLib.get1();
             y = a1_lib.get1();
 
-
-
-            // The counts are read before the null checks, so a null array throws here before its
-            // message can print.
-            int n = y.getN();
-            int m = y1.getN();
-
             if (y == null)
             {
                 appendText("Image Library fails! \n");
@@ -616,6 +609,15 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             if (y1 == null)
             {
                 appendText("Input file fails! \n");
+                return false;
+            }
+
+            int n = y.getN();
+            int m = y1.getN();
+
+            if (n == 0 || m == 0)
+            {
+                appendText("Image Library is empty! \n");
                 return false;
             }
 
@@ -723,8 +725,10 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                 return false;
 
             // Both HTML names are built by cutting the text name at its last dot: "out.txt" gives
-            // "out.htm" and "out.html". A name with no dot makes Substring throw.
+            // "out.htm" and "out.html". A name with no dot is used whole.
             int position = fnb.LastIndexOf(".");
+            if (position < 0)
+                position = fnb.Length;
 
             string html_fnb = fnb.Substring(0, position) + ".htm";
             bFlag = abmf1.open(html_fnb);
@@ -777,13 +781,13 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             // only if all three succeed.
             bool b1 = abmf.outputClose();
 
-            abmf1.print("</html>");
             abmf1.print("</body>");
+            abmf1.print("</html>");
 
             bool b2 = abmf1.outputClose();
 
-            abmf2.print("</html>");
             abmf2.print("</body>");
+            abmf2.print("</html>");
 
             bool b3 = abmf2.outputClose();
 
@@ -801,8 +805,8 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         {
             if (abmbiln.getNeuralOutputType() == 1)
             {
-                abmf.print("</html>");
                 abmf.print("</body>");
+                abmf.print("</html>");
             }
 
             return (abmf.outputClose());

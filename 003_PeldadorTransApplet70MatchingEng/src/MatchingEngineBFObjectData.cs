@@ -156,8 +156,8 @@ public class MatchingEngineBFObjectData
     {
         int diff = Math.Abs(i1 - i2);
         // Treats the value as cyclic with a period of 72, so values near the two ends count as
-        // close. Example: 1 and 70 give |1-72+70| = 1.
-        int diff1 = Math.Abs(i1 - 72 + i2);
+        // close. Example: 1 and 70 give |72-69| = 3.
+        int diff1 = Math.Abs(72 - diff);
         int newDiff = Math.Min(diff, diff1);
         int sum, score;
         bool b1 = true;
@@ -203,7 +203,7 @@ public class MatchingEngineBFObjectData
     {
         int diff = Math.Abs(i1 - i2);
         // Same wrap-around idea as compareInt_x, but with a period of 93.
-        int diff1 = Math.Abs(i1 - 93 + i2);
+        int diff1 = Math.Abs(93 - diff);
         int newDiff = Math.Min(diff, diff1);
         int sum, score;
         bool b1 = true;

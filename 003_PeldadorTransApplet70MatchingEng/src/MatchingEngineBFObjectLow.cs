@@ -53,7 +53,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
         }
         if (a2_y == null)
         {
-            appendText("Signature array 1 fails! \n");
+            appendText("Signature array 2 fails! \n");
             return false;
         }
         return true;
@@ -70,10 +70,10 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
 		 */
         if (a) appendText("2. test both array.\n");
         a1_y = a1_lib.get1();
-        int sz1 = a1_y.getN();
+        int sz1 = a1_y?.getN() ?? 0;
         if (a) appendText("Array1: " + sz1 + "\n");
         a2_y = a2_lib.get1();
-        int sz2 = a2_y.getN();
+        int sz2 = a2_y?.getN() ?? 0;
         if (a) appendText("Array1: " + sz2 + "\n");
         b = testBothArray();
         if (!b) return false;
@@ -199,10 +199,10 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
 		 */
         if (a) appendText("2. test both array.\n");
         a1_list = a1_lib.getList();
-        int sz1 = (int)a1_list.getN();
+        int sz1 = (int)(a1_list?.getN() ?? 0);
         if (a) appendText("Array1: " + sz1 + "\n");
         a2_list = a2_lib.getList();
-        int sz2 = (int)a2_list.getN();
+        int sz2 = (int)(a2_list?.getN() ?? 0);
         if (a) appendText("Array1: " + sz2 + "\n");
         b = testBothArray_2007();
         if (!b) return false;

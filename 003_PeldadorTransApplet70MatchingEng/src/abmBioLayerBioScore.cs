@@ -65,7 +65,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
     internal int getScore(ImageLibrary70.abmBioLayerBioTemplate c1, ImageLibrary70.abmBioLayerBioTemplate c2, int percent)
     {
-        M = c1.getData().Length;
+        M = Math.Min(c1.getData().Length, c2.getData().Length);
         // Each bound is a percent of the mean of the two values. For example 40 and 60 at 10
         // percent give 5.
         int[] bound = new int[M];
