@@ -130,6 +130,10 @@ namespace Tests
 
             nf.setSignature(gen.getSignature(t.Twin));
             Assert.Equal(new[] { "twin", "key" }, IDs(nf.findMatch()));
+
+            nf.setLibrary(ShortLibrary());
+            Assert.Empty(IDs(nf.findMatch(gen.getSignature(t.Key))));
+            Assert.Contains("Image Template MisMatch", t.Display.Text);
         }
 
         [Fact]

@@ -88,11 +88,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			}
 			catch(Exception e)
 			{
+				b1.Dispose();
                 this.appendLine(e.ToString());
 				return -2;
 			}
 
-			return this.runDiagonosis(b1, b2);
+			using (b1)
+			using (b2)
+				return this.runDiagonosis(b1, b2);
 		}
 		/// <summary>
 		/// 

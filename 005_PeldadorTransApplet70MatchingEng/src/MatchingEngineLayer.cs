@@ -354,7 +354,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			bool b;
 
 			b = check_Train_Lib();
-			if (!b) return false;
+			if (!b || !HasSignature) return false;
 
 			return match_1ToN(imgSig);
 		}
@@ -492,9 +492,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 				return false;
 			}
 			
-			// Returns true even when meo.match_1ToN returns false; only an exception or a failed
-			// check gives false.
-			return true;
+			return b;
 		}
 
 

@@ -561,13 +561,13 @@ namespace Peldador.TransApplet70.MatchingEngine70
             // succeeds.
             bool b = abmf.outputClose();
 
-            abmf1.print("</html>");
             abmf1.print("</body>");
+            abmf1.print("</html>");
 
             bool b1 = abmf1.outputClose();
 
-            abmf2.print("</html>");
             abmf2.print("</body>");
+            abmf2.print("</html>");
 
             bool b2 = abmf2.outputClose();
 
@@ -583,8 +583,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
         {
             if (abmbiln.getNeuralOutputType() == 1)
             {
-                abmf.print("</html>");
                 abmf.print("</body>");
+                abmf.print("</html>");
             }
             return abmf.outputClose();
         }

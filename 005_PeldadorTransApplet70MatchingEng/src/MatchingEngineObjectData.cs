@@ -209,8 +209,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		}
 
 		/// <summary>
-		/// The difference is the smaller of |i1-i2| and |i1+i2-72|, so values near opposite ends of
-		/// a 72-wide range count as close. Example: 2 and 68 give min(66, 2) = 2.
+		/// The difference is the smaller of |i1-i2| and |72-|i1-i2||, so values near opposite ends of
+		/// a 72-wide range count as close. Example: 2 and 68 give min(66, 6) = 6.
 		/// </summary>
 		private	bool compareInt_x(int i1,int i2,int k)
 		{
@@ -226,7 +226,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 	
 	
 			test1 = Math.Abs((i1) - (i2));
-			test2 = Math.Abs(((i1) - 72) + (i2));
+			test2 = Math.Abs(72 - test1);
 			test = Math.Min(test1, test2);
 	
 			if(test <= bound[k])
@@ -285,7 +285,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		}
 	
 		/// <summary>
-		/// Same as compareInt_x but with a range of 93. Example: 3 and 88 give min(85, 2) = 2.
+		/// Same as compareInt_x but with a range of 93. Example: 3 and 88 give min(85, 8) = 8.
 		/// </summary>
 		private	bool compareInt_y(int i1,int i2,int k)
 		{
@@ -302,7 +302,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 
 			test1 = Math.Abs((i1) - (i2)) ;
-			test2 = Math.Abs(((i1) - 93) + (i2)) ;
+			test2 = Math.Abs(93 - test1);
 			test = Math.Min(test1, test2);
 
 			if(test <= bound[k])

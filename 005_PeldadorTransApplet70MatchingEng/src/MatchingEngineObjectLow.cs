@@ -105,14 +105,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 appendText("2. test both array.\n");
             }
             a1_y = a1_lib.get1();
-			int i = a1_y.getN();
+			int i = a1_y?.getN() ?? 0;
             if (canPrint)
             {
                 appendText("Array1: " + i + "\n");
             }
 
 			a2_y = a2_lib.get1();
-			int j = a2_y.getN();
+			int j = a2_y?.getN() ?? 0;
             if (canPrint)
             {
                 appendText("Array1: " + j + "\n");
@@ -280,14 +280,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
             }
 
             a1_list = a1_lib.getList();
-            int i = (int)a1_list.getN();
+            int i = (int)(a1_list?.getN() ?? 0);
             if (canPrint)
             {
                 appendText("Array1: " + i + "\n");
             }
 
             a2_list = a2_lib.getList();
-            int j = (int)a2_list.getN();
+            int j = (int)(a2_list?.getN() ?? 0);
             if (canPrint)
             {
                 appendText("Array1: " + j + "\n");
