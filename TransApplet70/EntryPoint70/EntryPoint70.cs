@@ -35,7 +35,7 @@ namespace Peldador.TransApplet70.EntryPoint70{
 		/// failure, while findMatch11 returns its result object directly.
 		/// </summary>
 		bool findMatch1N(I_SignatureGenerator sig, string a1File, string b1File);
-		bool findMatch1N(string keyuPath, string a1File, string b1File);
+		bool findMatch1N(string keyPath, string a1File, string b1File);
 		bool findMatch1N(Bitmap keyImage, string a1File, string b1File);
 		bool findMatch1NSort(string b1File);
 		bool findMatchNN(string a1File, string b1File);
@@ -148,7 +148,7 @@ namespace Peldador.TransApplet70.EntryPoint70{
 		Results_1N findMatch11(string path1, string path2);
 		Results_1N findMatch11(Bitmap left, Bitmap right);
 		bool findMatch1N(I_SignatureGenerator sig, string a1File, string b1File);
-		bool findMatch1N(string keyuPath, string a1File, string b1File);
+		bool findMatch1N(string keyPath, string a1File, string b1File);
 		bool findMatch1N(Bitmap keyImage, string a1File, string b1File);
 		bool findMatch1NSort(string b1File);
 		bool findMatchNN(string a1File, string b1File);
@@ -251,7 +251,7 @@ namespace Peldador.TransApplet70.EntryPoint70{
 		I_Results_1N findMatch11(string path1, string path2);
 		I_Results_1N findMatch11(Bitmap left, Bitmap right);
 		bool findMatch1N(I_SignatureGenerator sig, string a1File, string b1File);
-		bool findMatch1N(string keyuPath, string a1File, string b1File);
+		bool findMatch1N(string keyPath, string a1File, string b1File);
 		bool findMatch1N(Bitmap keyImage, string a1File, string b1File);
 		bool findMatch1NSort(string b1File);
 		bool findMatchNN(string a1File, string b1File);

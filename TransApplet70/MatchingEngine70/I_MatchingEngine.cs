@@ -49,9 +49,9 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		bool	setSignature(ImageSignature sig);
 
 		//set NeuralFilter training result
-		bool	setNFTraining(MatchingEngineTraining70 a_1);
+		bool	setNFTraining(MatchingEngineTraining70 nfTraining1);
 		//set BioFilter training result
-		bool	setBFTraining(MatchingEngineTrainingBF70 bf63_1);
+		bool	setBFTraining(MatchingEngineTrainingBF70 bfTraining1);
 
 
 

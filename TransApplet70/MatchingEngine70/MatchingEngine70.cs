@@ -44,12 +44,12 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 
         //Matching
-        protected MatchingEngine abmbln;
+        protected MatchingEngine engine;
 
-        public MatchingEngineData(MatchingEngine abmbln1)
+        public MatchingEngineData(MatchingEngine engine1)
         {
-            abmbln = abmbln1;
-            imgLib = new ImageLibrary(abmbln.display);
+            engine = engine1;
+            imgLib = new ImageLibrary(engine.display);
         }
 
         public bool HasSignature
@@ -70,7 +70,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
     public class MatchingEngineLow : MatchingEngineData
     {
-        public MatchingEngineLow(MatchingEngine abmbln1) : base(abmbln1)
+        public MatchingEngineLow(MatchingEngine engine1) : base(engine1)
         {
         }
     }
@@ -82,8 +82,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
     /// </summary>      
     public class MatchingEngine : I_MatchingEngine
     {
-        internal MatchingEngineTraining70 a;
-        internal MatchingEngineTrainingBF70 bf63;
+        internal MatchingEngineTraining70 nfTraining;
+        internal MatchingEngineTrainingBF70 bfTraining;
       
         internal RichTextBox display;
         internal MessageWindow msg;
@@ -195,24 +195,24 @@ namespace Peldador.TransApplet70.MatchingEngine70
         }
 
         //  this one is for MatchingEngine_Data
-        public bool setNFTraining(MatchingEngineTraining70 a1)
+        public bool setNFTraining(MatchingEngineTraining70 nfTraining1)
         {
-            if (a1 == null)
+            if (nfTraining1 == null)
             {
                 return false;
             }
-            a = a1;
+            nfTraining = nfTraining1;
             return true;
         }
 
 
-        public bool setBFTraining(MatchingEngineTrainingBF70 bf63_1)
+        public bool setBFTraining(MatchingEngineTrainingBF70 bfTraining1)
         {
-            if (bf63_1 == null)
+            if (bfTraining1 == null)
             {
                 return false;
             }
-            bf63 = bf63_1;
+            bfTraining = bfTraining1;
             return true;
         }
 
@@ -228,17 +228,17 @@ namespace Peldador.TransApplet70.MatchingEngine70
         public Results_1N findMatch()
         {
             // Returned empty when matching fails, so callers always get a non-null result.
-            Results_1N out63 = new Results_1N(this.display);
+            Results_1N output = new Results_1N(this.display);
 
             bool test = meLayer.findMatch();
             if (!test)
             {
-                return out63;
+                return output;
             }
 
-            out63 = meLayer.getOutput();
+            output = meLayer.getOutput();
             // Returns a sorted copy instead of the raw layer output.
-            Results_1N out2 = out63.sort();
+            Results_1N out2 = output.sort();
 
             return out2;
         }
@@ -247,24 +247,24 @@ namespace Peldador.TransApplet70.MatchingEngine70
         // 10/11/2009
         public Results_1N findMatch(ImageSignature sig)
         {
-            Results_1N out63 = new Results_1N(this.display);
+            Results_1N output = new Results_1N(this.display);
 
             // A signature with status zero or below is not matched, and an empty result is
             // returned.
             if (sig.getStatus() <= 0)
             {
-                return out63;
+                return output;
             }
 
             bool test = meLayer.findMatch(sig);
             if (!test)
             {
-                return out63;
+                return output;
             }
 
-            out63 = meLayer.getOutput();
-            out63 = meLayer.getOutput();
-            Results_1N out2 = out63.sort();
+            output = meLayer.getOutput();
+            output = meLayer.getOutput();
+            Results_1N out2 = output.sort();
 
             return out2;
         }

@@ -11,7 +11,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 	/// <summary>
 	/// Layer between the caller and MatchingEngineObject: it checks the filters and libraries,
-	/// passes the training settings down, and reports failures as text through abmbln.
+	/// passes the training settings down, and reports failures as text through engine.
 	/// </summary>
 	public class MatchingEngineLayer: MatchingEngineLow
 	{
@@ -33,10 +33,10 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 
 
-		public MatchingEngineLayer(MatchingEngine abmbln1)	: base(abmbln1)
+		public MatchingEngineLayer(MatchingEngine engine1)	: base(engine1)
 		{
-			meo		= new MatchingEngineObject(abmbln1);
-			abmbilFile= new abmBioLayerBioFile(abmbln.msg);
+			meo		= new MatchingEngineObject(engine1);
+			abmbilFile= new abmBioLayerBioFile(engine.msg);
 			abmbilnsc = new abmBioLayerNeuralScore(this);
 		}
 
@@ -197,16 +197,16 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		}
 
 		/// <summary>
-		/// Returns false, never throws, when abmbln or its filter is missing or isTrained throws;
+		/// Returns false, never throws, when engine or its filter is missing or isTrained throws;
 		/// the exception text is appended.
 		/// </summary>
 		public bool isTrained()
 		{
 			try
 			{
-				if ( null==abmbln )				return false;
-				if ( null==abmbln.a )			return false;
-				bool bRet = abmbln.a.isTrained();
+				if ( null==engine )				return false;
+				if ( null==engine.nfTraining )			return false;
+				bool bRet = engine.nfTraining.isTrained();
 				return bRet;
 			}
 			catch(Exception ex)
@@ -259,19 +259,19 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		{
 			try
 			{
-				if ( null==abmbln )				return false;
-				if ( null==abmbln.a )			return false;
+				if ( null==engine )				return false;
+				if ( null==engine.nfTraining )			return false;
 
 				if( !isTrained() )
 				{
-					abmbln.appendText("Neural Filter is not Trained!\n");
+					engine.appendText("Neural Filter is not Trained!\n");
 					return false;
 				}
 
 
 				if( !HasLibrary )
 				{
-					abmbln.appendText("No Master Image Library!\n");
+					engine.appendText("No Master Image Library!\n");
 					return false;
 				}
 
@@ -284,7 +284,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 					// does not make this test.
 					if( null==imgLib.getList() )
 					{
-						abmbln.appendText("Master Image Library not Loaded!\n");
+						engine.appendText("Master Image Library not Loaded!\n");
 						return false;
 					}
 
@@ -297,7 +297,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 				if( nl==0)
 				{
-					abmbln.appendText("Master Image Library is empty!\n");
+					engine.appendText("Master Image Library is empty!\n");
 					return false;
 				}
 			}
@@ -314,14 +314,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		{
 			if( !isTrained() )
 			{
-				abmbln.appendText("Neural Filter is not Trained!\n");
+				engine.appendText("Neural Filter is not Trained!\n");
 				return false;
 			}
 
 
 			if( !HasLibrary )
 			{
-				abmbln.appendText("No Master Image Library!\n");
+				engine.appendText("No Master Image Library!\n");
 				return false;
 			}
 
@@ -337,7 +337,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 			if( nl==0)
 			{
-				abmbln.appendText("Master Image Library is empty!\n");
+				engine.appendText("Master Image Library is empty!\n");
 				return false;
 			}
 
@@ -362,25 +362,25 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		public Results_1N findMatch11(ImageSignature sig,ImageSignature sig1)
 		{
-			if( canPrint ) abmbln.appendText("Step 1. Check signature.\n");
+			if( canPrint ) engine.appendText("Step 1. Check signature.\n");
 
 			if( sig==null )
 			{
-				abmbln.appendText("Invalid Image Signature!\n");
+				engine.appendText("Invalid Image Signature!\n");
 				return null;
 			}
 			if( sig1==null )
 			{
-				abmbln.appendText("Invalid Image Signature!\n");
+				engine.appendText("Invalid Image Signature!\n");
 				return null;
 			}
 
 
-			if( canPrint ) abmbln.appendText("Step 2. Check trained.\n");
+			if( canPrint ) engine.appendText("Step 2. Check trained.\n");
 
 			if( !isTrained() )
 			{
-				abmbln.appendText("Neural Filter is not Trained!\n");
+				engine.appendText("Neural Filter is not Trained!\n");
 				return null;
 			}
 
@@ -400,23 +400,23 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		{
 			bool b;
 
-			if( canPrint ) abmbln.appendText("Step 1. Check signature.\n");
+			if( canPrint ) engine.appendText("Step 1. Check signature.\n");
 
 			b = setSignature(sig);
 			if( !b )
 			{
-				abmbln.appendText("Invalid Image Signature!\n");
+				engine.appendText("Invalid Image Signature!\n");
 				return false;
 			}
 
 
-			if( canPrint ) abmbln.appendText("Step 2. Check library.\n");
+			if( canPrint ) engine.appendText("Step 2. Check library.\n");
 
 			b = check_Train_Lib();
 			if (!b) return false;
 
 
-			if( canPrint ) abmbln.appendText("Step 3. matching.\n");
+			if( canPrint ) engine.appendText("Step 3. matching.\n");
 
 
 			return match_1ToN(sig);
@@ -438,10 +438,10 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		private int check()
 		{
 			int b;
-			b = abmbln.a.check();
+			b = engine.nfTraining.check();
 			if( b<0 ) return b;
 
-			b = abmbln.bf63.check();
+			b = engine.bfTraining.check();
 			if( b<0 ) return b;
 
 			return 0;
@@ -453,7 +453,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		{
 			// Scaling must run before check() and before the scaled radius, relativeRadius and
 			// type are read below, so the matcher gets the scaled values.
-			abmbln.bf63.setScale();
+			engine.bfTraining.setScale();
 
 			bool b;
 			int i;
@@ -467,11 +467,11 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 			// The training input is set again on every match, so lowCut, highCut and the output
 			// type changed since the last call take effect here.
-			b = meo.setTrainingInput(	abmbln.a.getAbmtga(),
-										abmbln.a.getAbmtga1(),
-										abmbln.bf63.getAbmbilsw_Scaled().radius,
-										abmbln.bf63.getAbmbilsw_Scaled().relativeRadius,
-										abmbln.bf63.getAbmbilsw_Scaled().type,
+			b = meo.setTrainingInput(	engine.nfTraining.getAbmtga(),
+										engine.nfTraining.getAbmtga1(),
+										engine.bfTraining.getAbmbilsw_Scaled().radius,
+										engine.bfTraining.getAbmbilsw_Scaled().relativeRadius,
+										engine.bfTraining.getAbmbilsw_Scaled().type,
 										lowCut,
 										highCut,
 										getNeuralOutputType()
@@ -502,7 +502,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			bool b;
 			Results_1N r=null;
 
-			abmbln.bf63.setScale();
+			engine.bfTraining.setScale();
 
 			int iret;
 			iret = check();
@@ -514,11 +514,11 @@ namespace Peldador.TransApplet70.MatchingEngine70
 				return new Results_1N();
 			}
 
-			b = meo.setTrainingInput(	abmbln.a.getAbmtga(),
-										abmbln.a.getAbmtga1(),
-										abmbln.bf63.getAbmbilsw_Scaled().radius,
-										abmbln.bf63.getAbmbilsw_Scaled().relativeRadius,
-										abmbln.bf63.getAbmbilsw_Scaled().type,
+			b = meo.setTrainingInput(	engine.nfTraining.getAbmtga(),
+										engine.nfTraining.getAbmtga1(),
+										engine.bfTraining.getAbmbilsw_Scaled().radius,
+										engine.bfTraining.getAbmbilsw_Scaled().relativeRadius,
+										engine.bfTraining.getAbmbilsw_Scaled().type,
 										lowCut,
 										highCut,
 										getNeuralOutputType()
@@ -547,7 +547,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			bool b;
 			long lR=0;
 
-			abmbln.bf63.setScale();
+			engine.bfTraining.setScale();
 
 			int iret;
 			iret = check();
@@ -559,11 +559,11 @@ namespace Peldador.TransApplet70.MatchingEngine70
 				return -1;
 			}
 
-			b = meo.setTrainingInput(	abmbln.a.getAbmtga(),
-										abmbln.a.getAbmtga1(),
-										abmbln.bf63.getAbmbilsw_Scaled().radius,
-										abmbln.bf63.getAbmbilsw_Scaled().relativeRadius,
-										abmbln.bf63.getAbmbilsw_Scaled().type,
+			b = meo.setTrainingInput(	engine.nfTraining.getAbmtga(),
+										engine.nfTraining.getAbmtga1(),
+										engine.bfTraining.getAbmbilsw_Scaled().radius,
+										engine.bfTraining.getAbmbilsw_Scaled().relativeRadius,
+										engine.bfTraining.getAbmbilsw_Scaled().type,
 										lowCut,
 										highCut,
 										getNeuralOutputType()
@@ -596,7 +596,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 								string outputFile
 							  )
 		{
-			abmbln.bf63.setScale();
+			engine.bfTraining.setScale();
 
 			bool b;
 			int i;
@@ -608,11 +608,11 @@ namespace Peldador.TransApplet70.MatchingEngine70
 				return false;
 			}
 
-			b = meo.setTrainingInput(	abmbln.a.getAbmtga(),
-										abmbln.a.getAbmtga1(),
-										abmbln.bf63.getAbmbilsw_Scaled().radius,
-										abmbln.bf63.getAbmbilsw_Scaled().relativeRadius,
-										abmbln.bf63.getAbmbilsw_Scaled().type,
+			b = meo.setTrainingInput(	engine.nfTraining.getAbmtga(),
+										engine.nfTraining.getAbmtga1(),
+										engine.bfTraining.getAbmbilsw_Scaled().radius,
+										engine.bfTraining.getAbmbilsw_Scaled().relativeRadius,
+										engine.bfTraining.getAbmbilsw_Scaled().type,
 										lowCut,
 										highCut,
 										getNeuralOutputType()
@@ -645,8 +645,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		// match library of image signatures of a input file against another library of image signatures of a input file
 		public bool findMatchNM(string a1_txt, string a2_txt, string outputFile)
 		{
-			ImageLibrary l1 = new ImageLibrary(abmbln.display);
-			ImageLibrary l2 = new ImageLibrary(abmbln.display);
+			ImageLibrary l1 = new ImageLibrary(engine.display);
+			ImageLibrary l2 = new ImageLibrary(engine.display);
 
 			bool b = l1.load(a1_txt);
 			if( !b )
@@ -708,7 +708,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		// match library of image signatures of a input file against another library of image signatures from the memory
 		public bool findMatchNM(string a1_txt, ImageLibrary l2, string outputFile)
 		{
-			ImageLibrary l1 = new ImageLibrary(abmbln.display);
+			ImageLibrary l1 = new ImageLibrary(engine.display);
 			ImageLibrary l1_L = l2;
 
 			bool b = l1.load(a1_txt);
@@ -767,12 +767,12 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		internal void appendText(string s)
 		{
-			abmbln.appendText(s);
+			engine.appendText(s);
 		}
 
 		internal void setText(string s)
 		{
-			abmbln.setText(s);
+			engine.setText(s);
 		}
 	}
 }

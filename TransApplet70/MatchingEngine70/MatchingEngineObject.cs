@@ -13,12 +13,12 @@ namespace Peldador.TransApplet70.MatchingEngine70
 {
 	/// <summary>
 	/// Matching front end: runs 1:N library search, 1:1 and N:M comparisons, and writes each
-	/// recorded match into out63 through outputRecord.
+	/// recorded match into output through outputRecord.
 	/// </summary>
 	public class MatchingEngineObject:MatchingEngineObjectLow
 	{
-		public MatchingEngineObject(MatchingEngine abmbiln1)
-			: base(abmbiln1)
+		public MatchingEngineObject(MatchingEngine engine1)
+			: base(engine1)
 		{
 		}
 		/// <summary>
@@ -82,14 +82,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
                    c1.getFileName() + "\n");
 
                 iPosition = 3;
-                if (abmbiln.meLayer.imgLib == null)
+                if (engine.meLayer.imgLib == null)
                 {
                     appendText("No Image Library! \n");
                     return false; ;
                 }
 
                 iPosition = 4;
-                abmBioLayerBioTemplateArray c2s = abmbiln.meLayer.imgLib.get1();
+                abmBioLayerBioTemplateArray c2s = engine.meLayer.imgLib.get1();
                 if (c2s == null)
                 {
                     appendText("Image Library fails! \n");
@@ -119,7 +119,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 iPosition = 6;
                 // Results are cleared only after all validation passes, so an early return leaves
                 // the previous search's output in place.
-                out63.clear();
+                output.clear();
                 int num = c2s.getN();
                 iPosition = 7;
                 for (i = 0; i < num; i++)
@@ -130,8 +130,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     // score.
                     if (compareRecord(c1, c2))
                     {
-                        int matchingscore = abmbiln.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
-                        if (matchingscore >= abmbiln.getThreshold())
+                        int matchingscore = engine.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
+                        if (matchingscore >= engine.getThreshold())
                         {
                             j++;
 
@@ -145,7 +145,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 }
                 // get2() may be null, and then only the first array is searched. Matches from both
                 // arrays go into one shared count j.
-                abmBioLayerBioTemplateArray2 c22 = abmbiln.meLayer.imgLib.get2();
+                abmBioLayerBioTemplateArray2 c22 = engine.meLayer.imgLib.get2();
                 if (c22 != null)
                 {
                     int num2 = c22.getNumberOfElement();
@@ -154,8 +154,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
                         c2 = c22.getSignature(i);
                         if (compareRecord(c1, c2))
                         {
-                            int matchingscore = abmbiln.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
-                            if (matchingscore >= abmbiln.getThreshold())
+                            int matchingscore = engine.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
+                            if (matchingscore >= engine.getThreshold())
                             {
                                 j++;
                                 outputRecord(c2.getDir(), c2.getFileName(), c2.getID(), matchingscore,
@@ -207,14 +207,14 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 appendText("" + c1.getDir() + c1.getFileName() + "\n");
 
                 iPosition = 3;
-                if (abmbiln.meLayer.imgLib == null)
+                if (engine.meLayer.imgLib == null)
                 {
                     appendText("No Image Library! \n");
                     return false; ;
                 }
 
                 iPosition = 4;
-                SignatureList c2s = abmbiln.meLayer.imgLib.getList();
+                SignatureList c2s = engine.meLayer.imgLib.getList();
                 if (c2s == null)
                 {
                     appendText("Image Library fails! \n");
@@ -244,7 +244,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 }
 
                 iPosition = 6;
-                out63.clear();
+                output.clear();
                 // Rewinds again, because the compatibility check may have left the cursor away
                 // from the start.
                 c2s.Reset();
@@ -255,9 +255,9 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
                     if (compareRecord(c1, c2))
                     {
-                        int matchingscore = abmbiln.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
+                        int matchingscore = engine.meLayer.abmbilnsc.getScore(c1, c2, this.bound, this.abmtga);
 
-                        if (matchingscore >= abmbiln.getThreshold())
+                        if (matchingscore >= engine.getThreshold())
                         {
                             j++;
 
@@ -288,19 +288,19 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		}
 
 		/// <summary>
-		/// Returns the shared out63 object, so a later match call overwrites the result the caller
+		/// Returns the shared output object, so a later match call overwrites the result the caller
 		/// is holding.
 		/// </summary>
 		public Results_1N.Results_1N match_1To1(ImageSignature sig, ImageSignature sig1)
 		{
 			match_1To1_long(sig, sig1);
-			return this.out63;
+			return this.output;
 		}
 
 		//This is for single comparison
 		internal long match_1To1_long(ImageSignature sig, ImageSignature sig1)
 		{
-            out63.clear();
+            output.clear();
             try
             {
                 if (sig == null)
@@ -331,8 +331,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
                 if (compareRecord(c1_0, c2))
                 {
-                    matchingscore = abmbiln.meLayer.abmbilnsc.getScore(c1_0, c2, this.bound, this.abmtga);
-                    if (matchingscore >= abmbiln.getThreshold())
+                    matchingscore = engine.meLayer.abmbilnsc.getScore(c1_0, c2, this.bound, this.abmtga);
+                    if (matchingscore >= engine.getThreshold())
                     {
                         appendText(c2.getID() + " "
                             + c2.getFileName() + "\n"
@@ -340,7 +340,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     }
                     else
                     {
-                        // A score below the threshold is still recorded in out63, but with score
+                        // A score below the threshold is still recorded in output, but with score
                         // 0, so 1:1 output always holds the pair whenever compareRecord accepts
                         // it.
                         matchingscore = 0;
@@ -408,19 +408,19 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		private void outputRecord(string matchingDir, string matchingFileName, string matchingID, long matchingScore,
 			string x,string y, string w, string h)
 		{
-			out63.addImagePath(matchingDir);
-			out63.addImageName(matchingFileName);
-			out63.addImageID(matchingID);
-			out63.addScore("" + matchingScore);
-			out63.addX("" + x);
-			out63.addY("" + y);
-			out63.addW("" + w);
-			out63.addH("" + h);
+			output.addImagePath(matchingDir);
+			output.addImageName(matchingFileName);
+			output.addImageID(matchingID);
+			output.addScore("" + matchingScore);
+			output.addX("" + x);
+			output.addY("" + y);
+			output.addW("" + w);
+			output.addH("" + h);
 		}
 		
 		public Results_1N.Results_1N getOutput()
 		{
-			return this.out63;
+			return this.output;
 		}
 
 		/// <summary>
@@ -438,16 +438,16 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			string y = sig.getImageY();
 			string w = sig.getImageW();
 			string h = sig.getImageH();
-			abmBioLayerBioTemplate out63 = new abmBioLayerBioTemplate(sigAtts.Length);
-			out63.set(sigAtts);
-			out63.setDir(path);
-			out63.setFileName(name);
-			out63.setID(id);
-			out63.setImageX(x);
-			out63.setImageY(y);
-			out63.setImageW(w);
-			out63.setImageH(h);
-			return out63;
+			abmBioLayerBioTemplate output = new abmBioLayerBioTemplate(sigAtts.Length);
+			output.set(sigAtts);
+			output.setDir(path);
+			output.setFileName(name);
+			output.setID(id);
+			output.setImageX(x);
+			output.setImageY(y);
+			output.setImageW(w);
+			output.setImageH(h);
+			return output;
 		}
 
         /// <summary>
@@ -544,7 +544,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
             {
                 return false;
             }
-            if (abmbiln.getNeuralOutputType() == 1)
+            if (engine.getNeuralOutputType() == 1)
             {
                 abmf.print("<html>");
                 abmf.print("<body>");
@@ -581,7 +581,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
         /// </summary>
         private bool close_old()
         {
-            if (abmbiln.getNeuralOutputType() == 1)
+            if (engine.getNeuralOutputType() == 1)
             {
                 abmf.print("</body>");
                 abmf.print("</html>");

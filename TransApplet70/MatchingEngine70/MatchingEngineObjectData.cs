@@ -22,10 +22,10 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		/// Owning engine; supplies display, message window, blurring, sensitivity, threshold and
 		/// the scorer.
 		/// </summary>
-		public MatchingEngine abmbiln;
+		public MatchingEngine engine;
 		private int iOutputType;
 	
-		public Results_1N out63;
+		public Results_1N output;
 	
 		protected StringBuilder sb;
 	
@@ -57,13 +57,13 @@ namespace Peldador.TransApplet70.MatchingEngine70
 	
 		internal bool isVersion2007 = true;
 	
-		public MatchingEngineObjectData( MatchingEngine abmbiln1)
+		public MatchingEngineObjectData( MatchingEngine engine1)
 		{
-			abmbiln = abmbiln1;
-			out63 = new Results_1N ( abmbiln1.display);
-			abmf = new abmFile (abmbiln1.msg);
-			abmf1 = new abmFile (abmbiln1.msg);
-			abmf2 = new abmFile (abmbiln1.msg);		
+			engine = engine1;
+			output = new Results_1N ( engine1.display);
+			abmf = new abmFile (engine1.msg);
+			abmf1 = new abmFile (engine1.msg);
+			abmf2 = new abmFile (engine1.msg);		
 		
 		}
 
@@ -614,8 +614,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
 	
 			m = Math.Min(m1, m2);
 
-            int blurring = this.abmbiln.getBlurring();
-            int sensitivity = this.abmbiln.getSensitivity();
+            int blurring = this.engine.getBlurring();
+            int sensitivity = this.engine.getSensitivity();
 
             int blurringCount = 0;
             int sensitivityCount = 0;
@@ -796,12 +796,12 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		internal void appendText(String s)
 		{
-            abmbiln.appendText (s);
+            engine.appendText (s);
 		}
 		
 		internal void setText(String s)
 		{
-			abmbiln.setText(s);
+			engine.setText(s);
 		}
 
     }

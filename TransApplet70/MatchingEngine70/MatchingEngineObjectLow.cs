@@ -22,7 +22,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
         private SignatureList a1_list;
         private SignatureList a2_list;
 
-        public MatchingEngineObjectLow(MatchingEngine abmbiln1):base (abmbiln1)
+        public MatchingEngineObjectLow(MatchingEngine engine1):base (engine1)
         {
 		}
 
@@ -173,19 +173,19 @@ namespace Peldador.TransApplet70.MatchingEngine70
 					{
 
 
-					    int abmMaxdb1 = abmbiln.meLayer.abmbilnsc.getScore(x, y, bound, abmtga);
+					    int score = engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga);
 
-                        if (abmMaxdb1 >= abmbiln.getThreshold())
+                        if (score >= engine.getThreshold())
 						{
                             sum++;
 						}
 
-                        if (abmMaxdb1 >= abmbiln.getThreshold())
+                        if (score >= engine.getThreshold())
 						{
 							appendText1 (y.getDir() + y.getFileName());
 							// Computes the score a second time just to print it. If the scorer
 							// changes state, the printed value could differ from the one tested.
-							appendText2 ("" + abmbiln.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
+							appendText2 ("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
 						}
 					}
 			
@@ -218,7 +218,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 					// Writes a line break after every tenth query record.
 					if ( (j%10)== 9)
 					{
-						abmbiln.setText ("\n");
+						engine.setText ("\n");
 					}
 			
 					x = a1_y.get(j);
@@ -342,7 +342,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 {
                     if ((j % 10) == 9)
                     {
-                        abmbiln.setText("\n");
+                        engine.setText("\n");
                     }
 
                     x = a1_list.CurrentItem();
@@ -389,17 +389,17 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     y = a2_list.CurrentItem();
                     if (compareRecord(x, y))
                     {
-                        int abmMaxdb1 = abmbiln.meLayer.abmbilnsc.getScore(x, y, bound, abmtga);
+                        int score = engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga);
 
-                        if (abmMaxdb1 >= abmbiln.getThreshold())
+                        if (score >= engine.getThreshold())
                         {
                             sum++;
                         }
 
-                        if (abmMaxdb1 >= abmbiln.getThreshold())
+                        if (score >= engine.getThreshold())
                         {
                             appendText1(y.getDir() + y.getFileName());
-                            appendText2("" + abmbiln.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
+                            appendText2("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
                         }
                     }
                     k++;

@@ -28,7 +28,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		/// </summary>
 
-		MatchingEngineLayer abmbiln;
+		MatchingEngineLayer layer;
 		/// <summary>
 		/// Fixed denominator for relative scoring on the TNS path. The non-TNS path overwrites it
 		/// with a per-template maximum, and that value persists even if isTNS later becomes true.
@@ -52,13 +52,13 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		/// </summary>
 
-		/// <param name="abmbiln1"></param>
+		/// <param name="layer1"></param>
 
-		public abmBioLayerNeuralScore(MatchingEngineLayer abmbiln1) 
+		public abmBioLayerNeuralScore(MatchingEngineLayer layer1) 
 
 		{
 
-			abmbiln = abmbiln1;
+			layer = layer1;
 
 		}
 
@@ -125,7 +125,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 			}
 
-            bool isUseRelativeScore = (abmbiln.getUseRelativeScore() == 1);
+            bool isUseRelativeScore = (layer.getUseRelativeScore() == 1);
 			if (!isUseRelativeScore)
 			{
 				return sum;
@@ -459,12 +459,12 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 		private void appendText(string s)
 		{
-			abmbiln.appendText(s);
+			layer.appendText(s);
 		}
 
 		private void setText(string s)
 		{
-			this.abmbiln.setText(s);
+			this.layer.setText(s);
 		}
 
 	}

@@ -43,7 +43,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
       bool setSignature(ImageSignature sig);
 
-      bool setBFTraining(MatchingEngineTrainingBF70.MatchingEngineTrainingBF70 bf63_1);
+      bool setBFTraining(MatchingEngineTrainingBF70.MatchingEngineTrainingBF70 bfTraining1);
 
       /// <summary>
       /// Compares two signatures one to one. The other two search overloads use the library set by

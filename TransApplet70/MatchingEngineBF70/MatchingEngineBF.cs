@@ -116,11 +116,11 @@ public class MatchingEngineBF : I_MatchingEngineBF
         return meLayer.setSignature(sig);
     }
 
-    public bool setBFTraining(MatchingEngineTrainingBF70.MatchingEngineTrainingBF70 bf63_1)
+    public bool setBFTraining(MatchingEngineTrainingBF70.MatchingEngineTrainingBF70 bfTraining1)
     {
         // A null training object is refused and leaves any earlier METrain in place.
-        if (bf63_1 == null) return false;
-        METrain = bf63_1;
+        if (bfTraining1 == null) return false;
+        METrain = bfTraining1;
         return true;
     }
 

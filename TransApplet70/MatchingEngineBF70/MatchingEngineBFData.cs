@@ -10,7 +10,7 @@ public class MatchingEngineBFData
 
     internal ImageLibrary imgLib;
     internal ImageSignature imgSig;
-    protected MatchingEngineBF abmbln;
+    protected MatchingEngineBF engine;
 
     internal int lowCut;
     /// <summary>
@@ -30,9 +30,9 @@ public class MatchingEngineBFData
     /// <summary>
     /// The engine passed in is only stored here; nothing else in this class reads it.
     /// </summary>
-    public MatchingEngineBFData(MatchingEngineBF abmbln1)
+    public MatchingEngineBFData(MatchingEngineBF engine1)
     {
-        abmbln = abmbln1;
+        engine = engine1;
     }
 
     public bool HasSignature { get => hasSignature; set => hasSignature = value; }

@@ -20,12 +20,12 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         internal abmBioLayerBioFile abmbilFile;
 
-        public MatchingEngineBFLayer(MatchingEngineBF abmbln1) : base(abmbln1)
+        public MatchingEngineBFLayer(MatchingEngineBF engine1) : base(engine1)
         {
-            meo = new MatchingEngineBFObject(abmbln1);
+            meo = new MatchingEngineBFObject(engine1);
             meo.me = this;
 
-            abmbilFile = new abmBioLayerBioFile(abmbln.msg);
+            abmbilFile = new abmBioLayerBioFile(engine.msg);
             abmbilnsc = new abmBioLayerBioScore(this);
         }
 
@@ -127,7 +127,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         public bool openFile(string s) { return abmbilFile.openFile(s); }
 
-        public bool isTrained() { return abmbln.METrain.isTrained(); }
+        public bool isTrained() { return engine.METrain.isTrained(); }
 
         /// <summary>
         /// A null signature clears HasSignature but leaves the previous imgSig in place.
@@ -168,13 +168,13 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         {
             if (!isTrained())
             {
-                abmbln.appendText("BioFilter is not Trained!\n");
+                engine.appendText("BioFilter is not Trained!\n");
                 return false;
             }
 
             if (!HasLibrary)
             {
-                abmbln.appendText("No Master Image Library!\n");
+                engine.appendText("No Master Image Library!\n");
                 return false;
             }
 
@@ -189,7 +189,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
             if (iSignatureNum == 0)
             {
-                abmbln.appendText("Master Image Library is empty!\n");
+                engine.appendText("Master Image Library is empty!\n");
                 return false;
             }
 
@@ -198,7 +198,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         internal bool test()
         {
-            abmbln.METrain.setScale();
+            engine.METrain.setScale();
 
             if (canPrint == true)
                 appendText("===================================\n");
@@ -220,26 +220,26 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         public Results_1N.Results_1N findMatch11(ImageSignature sig, ImageSignature sig1)
         {
             if (canPrint == true)
-                abmbln.appendText("Step 1. Check signature.\n");
+                engine.appendText("Step 1. Check signature.\n");
 
             if (sig == null)
             {
-                abmbln.appendText("Invalid Image Signature!\n");
+                engine.appendText("Invalid Image Signature!\n");
                 return null;
             }
 
             if (sig1 == null)
             {
-                abmbln.appendText("Invalid Image Signature!\n");
+                engine.appendText("Invalid Image Signature!\n");
                 return null;
             }
 
             if (canPrint == true)
-                abmbln.appendText("Step 2. Check trained.\n");
+                engine.appendText("Step 2. Check trained.\n");
 
             if (!isTrained())
             {
-                abmbln.appendText("BioFilter is not Trained!\n");
+                engine.appendText("BioFilter is not Trained!\n");
                 return null;
             }
 
@@ -256,25 +256,25 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         public bool findMatch(ImageSignature sig)
         {
             if (canPrint == true)
-                abmbln.appendText("Step 1. Check signature.\n");
+                engine.appendText("Step 1. Check signature.\n");
 
             bool bFlag = setSignature(sig);
 
             if (!bFlag)
             {
-                abmbln.appendText("Invalid Image Signature!\n");
+                engine.appendText("Invalid Image Signature!\n");
                 return false;
             }
 
             if (canPrint == true)
-                abmbln.appendText("Step 2. Check library.\n");
+                engine.appendText("Step 2. Check library.\n");
 
             bFlag = check_Train_Lib();
             if (!bFlag)
                 return false;
 
             if (canPrint == true)
-                abmbln.appendText("Step 3. matching.\n");
+                engine.appendText("Step 3. matching.\n");
 
             return match_1ToN(sig);
         }
@@ -289,7 +289,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         /// </summary>
         private int check()
         {
-            int z = abmbln.METrain.check();
+            int z = engine.METrain.check();
             if (z < 0)
                 return z;
             return 0;
@@ -300,22 +300,22 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         {
             // The radius and relativeRadius arrays are read with the length of type, so all three
             // must be at least that long.
-            int iNum = abmbln.METrain.getAbmbilsw_Scaled().type.Length;
+            int iNum = engine.METrain.getAbmbilsw_Scaled().type.Length;
 
             if (canPrint == true)
             {
                 for (int i = 0; i < iNum; i++)
-                    appendText(" " + abmbln.METrain.getAbmbilsw_Scaled().radius[i]);
+                    appendText(" " + engine.METrain.getAbmbilsw_Scaled().radius[i]);
 
                 appendText("\n");
 
                 for (int j = 0; j < iNum; j++)
-                    appendText(" " + abmbln.METrain.getAbmbilsw_Scaled().relativeRadius[j]);
+                    appendText(" " + engine.METrain.getAbmbilsw_Scaled().relativeRadius[j]);
 
                 appendText("\n");
 
                 for (int k = 0; k < iNum; k++)
-                    appendText(" " + abmbln.METrain.getAbmbilsw_Scaled().type[k]);
+                    appendText(" " + engine.METrain.getAbmbilsw_Scaled().type[k]);
 
                 appendText("\n");
             }
@@ -327,14 +327,14 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         {
             // Each match entry point rescales the training data and pushes it into the object
             // layer first, so a match always uses the current cuts and output type.
-            abmbln.METrain.setScale();
+            engine.METrain.setScale();
 
             check();
 
             bool bFlag = meo.setTrainingInput(0, 0,
-                abmbln.METrain.getAbmbilsw_Scaled().radius,
-                abmbln.METrain.getAbmbilsw_Scaled().relativeRadius,
-                abmbln.METrain.getAbmbilsw_Scaled().type,
+                engine.METrain.getAbmbilsw_Scaled().radius,
+                engine.METrain.getAbmbilsw_Scaled().relativeRadius,
+                engine.METrain.getAbmbilsw_Scaled().type,
                 lowCut, highCut, getNeuralOutputType());
 
             if (!bFlag)
@@ -361,14 +361,14 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             bool bFlag;
             Results_1N.Results_1N result = null;
 
-            abmbln.METrain.setScale();
+            engine.METrain.setScale();
 
             check();
 
             bFlag = meo.setTrainingInput(0, 0,
-                abmbln.METrain.getAbmbilsw_Scaled().radius,
-                abmbln.METrain.getAbmbilsw_Scaled().relativeRadius,
-                abmbln.METrain.getAbmbilsw_Scaled().type,
+                engine.METrain.getAbmbilsw_Scaled().radius,
+                engine.METrain.getAbmbilsw_Scaled().relativeRadius,
+                engine.METrain.getAbmbilsw_Scaled().type,
                 lowCut, highCut, getNeuralOutputType());
 
             if (!bFlag)
@@ -400,14 +400,14 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
             long l = 0;
 
-            abmbln.METrain.setScale();
+            engine.METrain.setScale();
 
             check();
 
             bFlag = meo.setTrainingInput(0, 0,
-                abmbln.METrain.getAbmbilsw_Scaled().radius,
-                abmbln.METrain.getAbmbilsw_Scaled().relativeRadius,
-                abmbln.METrain.getAbmbilsw_Scaled().type,
+                engine.METrain.getAbmbilsw_Scaled().radius,
+                engine.METrain.getAbmbilsw_Scaled().relativeRadius,
+                engine.METrain.getAbmbilsw_Scaled().type,
                 lowCut, highCut, getNeuralOutputType());
 
             if (!bFlag)
@@ -440,14 +440,14 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         {
             bool bFlag;
 
-            abmbln.METrain.setScale();
+            engine.METrain.setScale();
 
             check();
 
             bFlag = meo.setTrainingInput(0, 0,
-                abmbln.METrain.getAbmbilsw_Scaled().radius,
-                abmbln.METrain.getAbmbilsw_Scaled().relativeRadius,
-                abmbln.METrain.getAbmbilsw_Scaled().type,
+                engine.METrain.getAbmbilsw_Scaled().radius,
+                engine.METrain.getAbmbilsw_Scaled().relativeRadius,
+                engine.METrain.getAbmbilsw_Scaled().type,
                 lowCut, highCut, getNeuralOutputType());
 
             if (!bFlag)
@@ -477,8 +477,8 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         public bool findMatchNM(string a1_txt, string a2_txt, string outputFile)
         {
-            ImageLibrary a1_lib = new ImageLibrary(abmbln.display);
-            ImageLibrary a2_lib = new ImageLibrary(abmbln.display);
+            ImageLibrary a1_lib = new ImageLibrary(engine.display);
+            ImageLibrary a2_lib = new ImageLibrary(engine.display);
 
             bool bFlag = a1_lib.load(a1_txt);
 
@@ -536,12 +536,12 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         internal void appendText(string s)
         {
-            abmbln.appendText(s);
+            engine.appendText(s);
         }
 
         internal void setText(string s)
         {
-            abmbln.setText(s);
+            engine.setText(s);
         }
 
     }

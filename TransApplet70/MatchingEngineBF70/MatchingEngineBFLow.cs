@@ -7,7 +7,7 @@ public class MatchingEngineBFLow : MatchingEngineBFData
     /// <summary>
     /// Adds no state or behaviour; every field and property comes from the base class.
     /// </summary>
-    public MatchingEngineBFLow(MatchingEngineBF abmbln1) : base(abmbln1)
+    public MatchingEngineBFLow(MatchingEngineBF engine1) : base(engine1)
     {
     }
 }

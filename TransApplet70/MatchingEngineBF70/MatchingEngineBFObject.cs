@@ -23,7 +23,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
         private bool canPrint = true;
 
-        public MatchingEngineBFObject(MatchingEngineBF abmbiln1) : base(abmbiln1) { }
+        public MatchingEngineBFObject(MatchingEngineBF engine1) : base(engine1) { }
 
         /// <summary>
         /// testTemplateVsLib
@@ -103,7 +103,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                 appendText("" + testTemplate.getDir() + testTemplate.getFileName() + "\n");
                 checkpoint = 3;
 
-                if (abmbiln.meLayer.imgLib == null)
+                if (engine.meLayer.imgLib == null)
                 {
                     appendText("No Image Library! \n");
                     return false;
@@ -111,7 +111,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 checkpoint = 4;
 
-                abmBioLayerBioTemplateArray libTemplates = abmbiln.meLayer.imgLib.get1();
+                abmBioLayerBioTemplateArray libTemplates = engine.meLayer.imgLib.get1();
 
                 if (libTemplates == null)
                 {
@@ -142,9 +142,9 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 checkpoint = 6;
 
-                // Results are cleared before the scan, so out63 only ever holds hits from this
+                // Results are cleared before the scan, so output only ever holds hits from this
                 // query.
-                out63.clear();
+                output.clear();
 
                 int Nnum = libTemplates.getN();
 
@@ -158,11 +158,11 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                     // costly getScore call off the rest.
                     if (compareRecord(testTemplate, temp))
                     {
-                        int matchingScore = abmbiln.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
+                        int matchingScore = engine.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
 
                         // The threshold is inclusive: with a threshold of 80, a score of exactly
                         // 80 counts as a hit.
-                        if (matchingScore >= abmbiln.getThreshold())
+                        if (matchingScore >= engine.getThreshold())
                         {
                             count++;
 
@@ -178,7 +178,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 // The secondary store is optional; a null result means the scan covers only the
                 // primary array.
-                abmBioLayerBioTemplateArray2 tArr2 = abmbiln.meLayer.imgLib.get2();
+                abmBioLayerBioTemplateArray2 tArr2 = engine.meLayer.imgLib.get2();
 
                 if (tArr2 != null)
                 {
@@ -190,9 +190,9 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                         if (compareRecord(testTemplate, temp))
                         {
-                            int matchingScore = abmbiln.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
+                            int matchingScore = engine.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
 
-                            if (matchingScore >= abmbiln.getThreshold())
+                            if (matchingScore >= engine.getThreshold())
                             {
                                 count++;
 
@@ -254,7 +254,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                 appendText("" + testTemplate.getDir() + testTemplate.getFileName() + "\n");
                 checkpoint = 3;
 
-                if (abmbiln.meLayer.imgLib == null)
+                if (engine.meLayer.imgLib == null)
                 {
                     appendText("No Image Library! \n");
                     return false;
@@ -262,7 +262,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 checkpoint = 4;
 
-                SignatureList libTemplates = abmbiln.meLayer.imgLib.getList();
+                SignatureList libTemplates = engine.meLayer.imgLib.getList();
 
                 if (libTemplates == null)
                 {
@@ -297,7 +297,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 checkpoint = 6;
 
-                out63.clear();
+                output.clear();
 
                 // Reset again, so the main scan starts from the first entry and not wherever the
                 // check left the cursor.
@@ -309,9 +309,9 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                     if (compareRecord(testTemplate, temp))
                     {
-                        int matchingScore = abmbiln.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
+                        int matchingScore = engine.meLayer.abmbilnsc.getScore(testTemplate, temp, bound);
 
-                        if (matchingScore >= abmbiln.getThreshold())
+                        if (matchingScore >= engine.getThreshold())
                         {
                             count++;
 
@@ -348,11 +348,11 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         /// </summary>
         public Results_1N.Results_1N match_1To1(ImageSignature sig, ImageSignature sig1)
         {
-            // The long score is dropped; callers read the hit details from out63, which is empty
+            // The long score is dropped; callers read the hit details from output, which is empty
             // when compareRecord rejects the pair.
             match_1To1_long(sig, sig1);
 
-            return out63;
+            return output;
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             // score.
             long lScore = 0;
 
-            out63.clear();
+            output.clear();
 
             try
             {
@@ -409,11 +409,11 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                 if (compareRecord(x, temp1))
                 {
-                    lScore = abmbiln.meLayer.abmbilnsc.getScore(x, temp1, bound);
+                    lScore = engine.meLayer.abmbilnsc.getScore(x, temp1, bound);
 
                     // A score below the threshold is still recorded, but as 0, so the caller
                     // always gets exactly one row for a pair that passes compareRecord.
-                    if (lScore >= abmbiln.getThreshold())
+                    if (lScore >= engine.getThreshold())
                         appendText(temp1.getID() + " " + temp1.getFileName() + "\n" + lScore + "\n");
                     else
                         lScore = 0;
@@ -487,22 +487,22 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         private void outputRecord(string matchingDir, string matchingFileName, string matchingID,
             long matchingScore, string x, string y, string w, string h)
         {
-            // The eight add calls fill parallel lists in out63, so one call adds exactly one entry
+            // The eight add calls fill parallel lists in output, so one call adds exactly one entry
             // to each list and keeps every row aligned.
-            out63.addImagePath(matchingDir);
-            out63.addImageName(matchingFileName);
-            out63.addImageID(matchingID);
-            out63.addScore("" + matchingScore);
-            out63.addX("" + x);
-            out63.addY("" + y);
-            out63.addW("" + w);
-            out63.addH("" + h);
+            output.addImagePath(matchingDir);
+            output.addImageName(matchingFileName);
+            output.addImageID(matchingID);
+            output.addScore("" + matchingScore);
+            output.addX("" + x);
+            output.addY("" + y);
+            output.addW("" + w);
+            output.addH("" + h);
         }
 
         /// <summary>
         /// getOutput
         /// </summary>
-        public Results_1N.Results_1N getOutput() { return out63; }
+        public Results_1N.Results_1N getOutput() { return output; }
 
         /// <summary>
         /// getAbmBioLayerBioTemplate
@@ -644,7 +644,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                     // Reports progress to the engine every 100 query templates: at 0, 100, 200 and
                     // so on.
                     if (a % 100 == 0)
-                        abmbiln.setText("" + a + "\n");
+                        engine.setText("" + a + "\n");
 
                     x = y.get(a);
 
@@ -658,13 +658,13 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                         if (compareRecord(x, temp))
                         {
-                            int matchingScore = abmbiln.meLayer.abmbilnsc.getScore(x, temp, bound);
+                            int matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
 
-                            if (matchingScore >= abmbiln.getThreshold())
+                            if (matchingScore >= engine.getThreshold())
                             {
                                 counter++;
                                 appendText1(temp.getDir() + temp.getFileName());
-                                matchingScore = abmbiln.meLayer.abmbilnsc.getScore(x, temp, bound);
+                                matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
                             }
                         }
                     }
@@ -683,13 +683,13 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                             if (compareRecord(x, temp))
                             {
-                                int matchingScore = abmbiln.meLayer.abmbilnsc.getScore(x, temp, bound);
+                                int matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
 
-                                if (matchingScore >= abmbiln.getThreshold())
+                                if (matchingScore >= engine.getThreshold())
                                 {
                                     counter++;
                                     appendText1(temp.getDir() + temp.getFileName());
-                                    matchingScore = abmbiln.meLayer.abmbilnsc.getScore(x, temp, bound);
+                                    matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
                                 }
                             }
                         }
@@ -763,7 +763,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
             // In this older form the HTML tags go into the single text file, and only when output
             // type 1 is chosen.
-            if (abmbiln.getNeuralOutputType() == 1)
+            if (engine.getNeuralOutputType() == 1)
             {
                 abmf.print("<html>");
                 abmf.print("<body>");
@@ -803,7 +803,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
         /// </summary>
         private bool close_old()
         {
-            if (abmbiln.getNeuralOutputType() == 1)
+            if (engine.getNeuralOutputType() == 1)
             {
                 abmf.print("</body>");
                 abmf.print("</html>");

@@ -9,7 +9,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70;
 // this is to handle all the heavy work...
 public class MatchingEngineBFObjectData
 {
-    public MatchingEngineBF abmbiln;
+    public MatchingEngineBF engine;
     public MatchingEngineBFLayer me;
     /// <summary>
     /// Every element of bound, bound_percent and bound_type is indexed by feature position, so the
@@ -20,7 +20,7 @@ public class MatchingEngineBFObjectData
     /// When true, the filter steps write trace text to the display.
     /// </summary>
     protected bool a = false; // appendTextOption!
-    public Results_1N.Results_1N out63;
+    public Results_1N.Results_1N output;
     protected StringBuilder sb;
     internal abmFile abmf;
     internal abmFile abmf1;
@@ -37,16 +37,16 @@ public class MatchingEngineBFObjectData
 
     internal bool isVersion2007 = true;
 
-    public MatchingEngineBFObjectData(MatchingEngineBF abmbiln1)
+    public MatchingEngineBFObjectData(MatchingEngineBF engine1)
     {
-        abmbiln = abmbiln1;
-        me = abmbiln.meLayer;
+        engine = engine1;
+        me = engine.meLayer;
         // abmf gets plain paths and scores, abmf1 gets HTML links, and abmf2 gets HTML links with
         // inline images; see appendText1.
-        out63 = new Results_1N.Results_1N(abmbiln1.display);
-        abmf = new abmFile(abmbiln1.msg); // write all the log information
-        abmf1 = new abmFile(abmbiln1.msg); // write the match result 
-        abmf2 = new abmFile(abmbiln1.msg);
+        output = new Results_1N.Results_1N(engine1.display);
+        abmf = new abmFile(engine1.msg); // write all the log information
+        abmf1 = new abmFile(engine1.msg); // write the match result 
+        abmf2 = new abmFile(engine1.msg);
     }
     /***************************
 	 * input are from training template..
@@ -356,8 +356,8 @@ public class MatchingEngineBFObjectData
         int l1 = c1.getData().Length;
         int l2 = c2.getData().Length;
         int l = Math.Min(l1, l2);
-        int neuralNumScaleToFail = abmbiln.getBlurring();
-        int TNSScaleToFail = abmbiln.getSensitivity(); // == Sensitivity
+        int neuralNumScaleToFail = engine.getBlurring();
+        int TNSScaleToFail = engine.getSensitivity(); // == Sensitivity
         int neuralFailNum = 0;
         int TNSCountScale = 0;
 
@@ -485,11 +485,11 @@ public class MatchingEngineBFObjectData
 
     internal void appendText(string s)
     {
-        abmbiln.appendText(s);
+        engine.appendText(s);
     }
 
     internal void setText(string s)
     {
-        abmbiln.setText(s);
+        engine.setText(s);
     }
 }

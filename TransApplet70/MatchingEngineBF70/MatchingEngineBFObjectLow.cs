@@ -12,7 +12,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
     SignatureList a1_list;
     SignatureList a2_list;
 
-    public MatchingEngineBFObjectLow(MatchingEngineBF abmbiln1) : base(abmbiln1)
+    public MatchingEngineBFObjectLow(MatchingEngineBF engine1) : base(engine1)
     {
     }
 
@@ -115,12 +115,12 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
                 x1 = a2_y.get(j);
                 if (compareRecord(x, x1))
                 {
-                    int S1 = abmbiln.meLayer.abmbilnsc.getScore(x, x1, bound);
-                    if (S1 >= abmbiln.getThreshold())
+                    int S1 = engine.meLayer.abmbilnsc.getScore(x, x1, bound);
+                    if (S1 >= engine.getThreshold())
                     {
                         matchedNum++;
                         appendText1(x1.getDir() + x1.getFileName());
-                        appendText2("" + abmbiln.meLayer.abmbilnsc.getScore(x, x1, bound));
+                        appendText2("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
                     }
                 }
             }
@@ -149,7 +149,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             for (int sz = a1_y.getN(), i = 0; i <= sz - 1; i++)
             {
                 if (i % 10 == 9)
-                    abmbiln.setText("\n");
+                    engine.setText("\n");
                 x = a1_y.get(i);
                 bool b2 = singleLoop_Start(i, x);
                 if (!b2)
@@ -240,7 +240,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             while (!a1_list.EndOfList())
             {
                 if (cnti % 10 == 9)
-                    abmbiln.setText("\n");
+                    engine.setText("\n");
                 x = a1_list.CurrentItem();
                 bool b2 = singleLoop_Start_2007(cnti, x);
                 if (!b2)
@@ -276,12 +276,12 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
                 x1 = a2_list.CurrentItem();
                 if (compareRecord(x, x1))
                 {
-                    int S1 = abmbiln.meLayer.abmbilnsc.getScore(x, x1, bound);
-                    if (S1 >= abmbiln.getThreshold())
+                    int S1 = engine.meLayer.abmbilnsc.getScore(x, x1, bound);
+                    if (S1 >= engine.getThreshold())
                     {
                         matchedNum++;
                         appendText1(x1.getDir() + x1.getFileName());
-                        appendText2("" + abmbiln.meLayer.abmbilnsc.getScore(x, x1, bound));
+                        appendText2("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
                     }
                 }
                 // j is counted but never used.

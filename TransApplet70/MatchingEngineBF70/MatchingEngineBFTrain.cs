@@ -5,15 +5,15 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 	/// </summary>
 	public class MatchingEngineBFTrain
 	{
-        internal MatchingEngineBF abmbiln;
+        internal MatchingEngineBF engine;
         internal MatchingEngineBFLayer meLayer;
 		/// <summary>
 		/// Keeps the owning engine and builds a matching layer bound to that same engine.
 		/// </summary>
-		public MatchingEngineBFTrain(MatchingEngineBF abmbiln1)
+		public MatchingEngineBFTrain(MatchingEngineBF engine1)
 		{
-            abmbiln = abmbiln1;
-            meLayer = new MatchingEngineBFLayer(abmbiln);
+            engine = engine1;
+            meLayer = new MatchingEngineBFLayer(engine);
         }
     }
 }

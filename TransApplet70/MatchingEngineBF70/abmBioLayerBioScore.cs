@@ -8,11 +8,11 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
     {
 
       private int M;//length of one signature
-      private MatchingEngineBFLayer abmbilb;
+      private MatchingEngineBFLayer layer;
 
-    public abmBioLayerBioScore(MatchingEngineBFLayer abmbilb1)
+    public abmBioLayerBioScore(MatchingEngineBFLayer layer1)
     {
-        abmbilb = abmbilb1;
+        layer = layer1;
     }//end of abmBioLayerBioScore
 
     internal int getScore(ImageLibrary70.abmBioLayerBioTemplate c1, ImageLibrary70.abmBioLayerBioTemplate c2, int[] bound)
@@ -33,7 +33,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
      // A relative score is returned only when the layer's setting is exactly 1. Any other value
      // returns the raw sum.
-     bool useRelativeScore = abmbilb.getUseRelativeScore() == 1;
+     bool useRelativeScore = layer.getUseRelativeScore() == 1;
      
      if (useRelativeScore == false) {
       return score;
@@ -104,11 +104,11 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
     }
 
     private void appendText(String s) {
-      abmbilb.appendText(s);
+      layer.appendText(s);
    }
 
    private void setText(String s) {
-      abmbilb.setText(s);
+      layer.setText(s);
    }
 
     }// end of class abmBioLayerBioScore

@@ -7,7 +7,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70;
 class abmBioLayerNeuralScore
 {
     private int M;
-    private MatchingEngineBFLayer abmbiln;
+    private MatchingEngineBFLayer layer;
     /// <summary>
     /// Largest score value this class is given; it is not read anywhere here.
     /// </summary>
@@ -20,9 +20,9 @@ class abmBioLayerNeuralScore
     private int Threshold_upper_Actual = 35;
     private int Threshold_lower_Actual = 14;
 
-    public abmBioLayerNeuralScore(MatchingEngineBFLayer abmbiln1)
+    public abmBioLayerNeuralScore(MatchingEngineBFLayer layer1)
     {
-        abmbiln = abmbiln1;
+        layer = layer1;
     }
 
     /**
@@ -97,11 +97,11 @@ class abmBioLayerNeuralScore
 
     private void appendText(string s)
     {
-        abmbiln.appendText(s);
+        layer.appendText(s);
     }
 
     private void setText(string s)
     {
-        abmbiln.setText(s);
+        layer.setText(s);
     }
 }

@@ -100,7 +100,7 @@ internal class abmInputLayer : abmInputLayerData
 {
   private abmInputLayerMessage abmilm;
 
-  private FlvFinderInput80 a = null;
+  private FlvFinderInput80 owner = null;
 
   internal abmInputLayerTrain   abmtr = null;
   internal abmInputLayerSearch  abmsr = null;
@@ -113,29 +113,29 @@ internal class abmInputLayer : abmInputLayerData
   /// <summary>
   /// Starts with dirType and fileType at 0 and hands every sub-layer the same owner.
   /// </summary>
-  public abmInputLayer( FlvFinderInput80 a1 )
+  public abmInputLayer( FlvFinderInput80 owner1 )
   {
     dirType = 0;
 
     fileType = 0;
 
-    a = a1;
+    owner = owner1;
 
     abmilm = new abmInputLayerMessage();
 
-    abmtr = new abmInputLayerTrain( a );
+    abmtr = new abmInputLayerTrain( owner );
 
-    abmsr = new abmInputLayerSearch( a );
+    abmsr = new abmInputLayerSearch( owner );
 
-    abmfi = new abmInputLayerFile( a );
+    abmfi = new abmInputLayerFile( owner );
 
-    abmfiseg = new abmInputLayerFileSegmented( a );
+    abmfiseg = new abmInputLayerFileSegmented( owner );
 
-    abmfi2 = new abmInputLayerFileBio2( a );
+    abmfi2 = new abmInputLayerFileBio2( owner );
 
-    abmls = new abmInputLayerLongSearch( a );
+    abmls = new abmInputLayerLongSearch( owner );
 
-    abmarrays = new abmInputLayerPathNameIDXYWH( a );
+    abmarrays = new abmInputLayerPathNameIDXYWH( owner );
   }
 
   // get the training configuration when train image file is specified.

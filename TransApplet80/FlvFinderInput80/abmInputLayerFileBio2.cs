@@ -10,7 +10,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
     /// </summary>
     class abmInputLayerFileBio2 : abmInputLayerFileLow
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
         bool canPrint = false;
 
@@ -18,13 +18,13 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <summary>
         /// This constructor defines the Parent object.
         /// </summary>
-        /// <param name="a1"></param>
-        public abmInputLayerFileBio2(FlvFinderInput80 a1) :
-            base(a1)
+        /// <param name="owner1"></param>
+        public abmInputLayerFileBio2(FlvFinderInput80 owner1) :
+            base(owner1)
         {
             // The base class receives the same parent; this copy keeps it for the validation steps
             // in this class.
-            p1 = a1;
+            owner = owner1;
         }
 
         /// <summary>
@@ -34,15 +34,15 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             // Status starts true so each step below can only clear it; every later check reads
             // this one flag.
-            p1.abmil.setFileInputNameStatus(true);
-            p1.abmil.setFileInputPointer(0);
+            owner.abmil.setFileInputNameStatus(true);
+            owner.abmil.setFileInputPointer(0);
 
             // Trim throws if the argument is null, so the null test in step2 is never reached with
             // a null here.
             string sTmp = sKeySegment1.Trim();
 
             step2(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             // Only a leading ".\" is rewritten; other relative forms are left for File.Exists to
@@ -50,7 +50,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             sTmp = step3(sTmp);
 
             step4(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step5(sTmp);
@@ -58,31 +58,31 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             // Steps 6 to 12 come from the base class and read the name stored by step5, so step5
             // must run first.
             step6_getContent(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             // the initial processing is done, proceed with reading
 
             step7_AssignLine(sTmp, NLines);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             N = step8_readN();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step9_getBlockCount();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step10_getBlock();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
 
             step12_Restructure();
 
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             // canPrint is always false here, so the printout is skipped.
@@ -90,8 +90,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 step11_print();
 
             // The list is handed over only after every step has kept the status true.
-            p1.abmil.setFileInputNameStatus(true);
-            p1.abmil.setFileInputList(blocks);
+            owner.abmil.setFileInputNameStatus(true);
+            owner.abmil.setFileInputList(blocks);
         }
 
         /// <summary>
@@ -103,8 +103,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             // Both tests run even after the first fails; the message is simply set again.
             if (sKeySegment1 == null)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
             // After Trim, " " and "  " cannot occur; "nullnull" is rejected as an empty selection.
             if (sKeySegment1.CompareTo("") == 0 ||
@@ -113,8 +113,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 sKeySegment1.CompareTo("nullnull") == 0 ||
                 sKeySegment1.Length == 0)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
         }
 
@@ -149,8 +149,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (System.IO.File.Exists(sTmp) == false)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
         }
 
@@ -160,9 +160,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="sTmp"></param>
         void step5(string sTmp)
         {
-            p1.abmil.setFileInputName(sTmp);
-            p1.abmil.setFileInputNameStatus(true);
-            p1.ftbConsole.setText("Set input file.\n");
+            owner.abmil.setFileInputName(sTmp);
+            owner.abmil.setFileInputNameStatus(true);
+            owner.ftbConsole.setText("Set input file.\n");
         }
    }
 }

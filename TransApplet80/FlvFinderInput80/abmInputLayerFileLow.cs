@@ -20,7 +20,7 @@ internal class abmInputLayerFileLow
   /// Owner passed to the constructor; every status change, image test and message in this class
   /// goes through it.
   /// </summary>
-  private FlvFinderInput80     a = null;
+  private FlvFinderInput80     owner = null;
 
   /// <summary>
   /// Number of lines found by step6_getContent; an empty file leaves it at zero and fails that
@@ -78,9 +78,9 @@ internal class abmInputLayerFileLow
   /// </summary>
   private pathNameIDXYWH  pni = null;
 
-  public abmInputLayerFileLow( FlvFinderInput80 a1 )
+  public abmInputLayerFileLow( FlvFinderInput80 owner1 )
   {
-    a = a1;
+    owner = owner1;
     pni = new pathNameIDXYWH();
   }
 
@@ -96,9 +96,9 @@ internal class abmInputLayerFileLow
     {
       String ss = "Invalid file: \"" + sTmp + "\"\n" + "Please enter a valid file!\n";
 
-      a.f.setText( ss );
+      owner.f.setText( ss );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -125,9 +125,9 @@ internal class abmInputLayerFileLow
     catch ( Exception )
     {
       fr.Close();
-      a.f.setText( "Cannot read from file: " + sTmp + "\n" );
+      owner.f.setText( "Cannot read from file: " + sTmp + "\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -138,12 +138,12 @@ internal class abmInputLayerFileLow
     {
       appendText( "Number of lines in file, " + sTmp + ", is 0!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
 
-    a.f.setText( "Step 6. The file has " + NLines + " lines.\n" );
+    owner.f.setText( "Step 6. The file has " + NLines + " lines.\n" );
 
     return true;
   }
@@ -220,14 +220,14 @@ internal class abmInputLayerFileLow
     catch ( Exception e )
     {
       fr?.Close();
-      a.f.setText( "Cannot read from file: " + sFileName + "\n" + " or array index out of bound!\n" );
+      owner.f.setText( "Cannot read from file: " + sFileName + "\n" + " or array index out of bound!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
 
-    a.f.setText( "Step 7. Read from file.\n" );
+    owner.f.setText( "Step 7. Read from file.\n" );
 
     return true;
   }
@@ -304,7 +304,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 8. File Input reading error, array index out of bounds\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return 0;
     }
@@ -313,7 +313,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 8. File Input reading error, input has no data!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     if ( canPrint )
@@ -381,7 +381,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 9. Find block counts error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     if ( canPrint )
@@ -412,7 +412,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 10. File Input reading error, input has no data!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -424,7 +424,7 @@ internal class abmInputLayerFileLow
       {
         appendText( "Step 10. File Input reading error, input has no data!\n" );
 
-        a.abmil.setFileInputNameStatus( false );
+        owner.abmil.setFileInputNameStatus( false );
 
         return false;
       }
@@ -480,7 +480,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 10. Get block error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     if ( canPrint )
@@ -515,7 +515,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 11. Print block error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     appendText( s );
@@ -554,7 +554,7 @@ internal class abmInputLayerFileLow
   /// </summary>
   private bool checkImage( string sTmp )
   {
-    if ( !a.abmif.imageStatus( sTmp ) )
+    if ( !owner.abmif.imageStatus( sTmp ) )
       return false;
 
     if ( !File.Exists( sTmp ) )
@@ -616,7 +616,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12.2 File Input reading error, input has no valid data!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -719,7 +719,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12.4 Get block error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     if ( canPrint )
@@ -768,7 +768,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12. Restructure block initializtion fail!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -780,7 +780,7 @@ internal class abmInputLayerFileLow
     status = Step12_2_recountN();
     // Steps 2 and 4 are judged by the shared status flag, not their return values, so the flag
     // must already be true on entry; otherwise valid data is still rejected here.
-    if ( !a.abmil.getFileInputNameStatus() )
+    if ( !owner.abmil.getFileInputNameStatus() )
       return false;
 
     // Step 3. Count the new configuration.
@@ -792,7 +792,7 @@ internal class abmInputLayerFileLow
     // Step 4. Get the block.
 
     status = Step12_4_getBlock();
-    if ( !a.abmil.getFileInputNameStatus() )
+    if ( !owner.abmil.getFileInputNameStatus() )
       return false;
 
     return status;
@@ -826,7 +826,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 11. Print block error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     appendText( s );
@@ -849,7 +849,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12. Restructure block initializtion fail!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -859,7 +859,7 @@ internal class abmInputLayerFileLow
     N = 0;
 
     status = Step12_2_recountN_Segmented();
-    if ( !a.abmil.getFileInputNameStatus() )
+    if ( !owner.abmil.getFileInputNameStatus() )
       return false;
 
     // Step 3. Count the new configuration.
@@ -871,7 +871,7 @@ internal class abmInputLayerFileLow
     // Step 4. Get the block.
 
     status = Step12_4_getBlock_Segmented();
-    if ( !a.abmil.getFileInputNameStatus() )
+    if ( !owner.abmil.getFileInputNameStatus() )
       return false;
 
     return status;
@@ -888,7 +888,7 @@ internal class abmInputLayerFileLow
     if ( !pni.getFileExist() )
       return false;
 
-    if ( !a.abmif.imageStatus( pni.getAbsolutePath() ) )
+    if ( !owner.abmif.imageStatus( pni.getAbsolutePath() ) )
       return false;
 
     return true;
@@ -941,7 +941,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12.2 File Input reading error, input has no valid data!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
 
       return false;
     }
@@ -1039,7 +1039,7 @@ internal class abmInputLayerFileLow
         blocksPath[iBlock][count] = pni.getPath();
         blocksName[iBlock][count] = pni.getName();
         blocksID[iBlock][count] = pni.getID();
-        blocksX[iBlock][count] = pni.geX();
+        blocksX[iBlock][count] = pni.getX();
         blocksY[iBlock][count] = pni.getY();
         blocksW[iBlock][count] = pni.getW();
         blocksH[iBlock][count] = pni.getH();
@@ -1104,7 +1104,7 @@ internal class abmInputLayerFileLow
     {
       appendText( "Step 12.4 Get block error!\n" );
 
-      a.abmil.setFileInputNameStatus( false );
+      owner.abmil.setFileInputNameStatus( false );
     }
 
     if ( canPrint )
@@ -1118,12 +1118,12 @@ internal class abmInputLayerFileLow
   /// </summary>
   private void appendText( string s )
   {
-    a.f.setText( s );
+    owner.f.setText( s );
   }
 
   private void setText( string s )
   {
-    a.f.setText( s );
+    owner.f.setText( s );
   }
 } // abmInputLayerFileLow
 } // Peldador.TransApplet80.FlvFinderInput80

@@ -10,18 +10,18 @@ namespace Peldador.TransApplet80.FlvFinderInput80
     /// </summary>
     class abmInputLayerFileSegmented : abmInputLayerFileLow
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
         /// <summary>
         /// This constructor defines the Parent object.
         /// </summary>
-        /// <param name="a1"></param>
-        public abmInputLayerFileSegmented(FlvFinderInput80 a1) : 
-            base(a1)
+        /// <param name="owner1"></param>
+        public abmInputLayerFileSegmented(FlvFinderInput80 owner1) : 
+            base(owner1)
         {
             // The base class receives the same parent; this copy keeps it for the validation
             // steps.
-            p1 = a1;
+            owner = owner1;
         }
 
         /// <summary>
@@ -30,45 +30,45 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         public void setFileInput(string sKeySegment1)
         {
             // Status starts true so each step can only clear it; the early returns read this flag.
-            p1.abmil.setFileInputNameStatus(true);
-            p1.abmil.setFileInputPointer(0);
+            owner.abmil.setFileInputNameStatus(true);
+            owner.abmil.setFileInputPointer(0);
 
             // Trim throws if the argument is null before step2 can test for null.
             string sTmp = sKeySegment1.Trim();
 
             step2(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             sTmp = step3(sTmp);
 
             step4(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step5(sTmp);
 
             // Steps 6 to 12 come from the base class and read the name stored by step5.
             step6_getContent(sTmp);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             // the initial processing is done, proceed with reading
 
             step7_AssignLine(sTmp, NLines);
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             N = step8_readN();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step9_getBlockCount();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step10_getBlock();
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
 
@@ -76,14 +76,14 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             // abmInputLayerFile.
             step12_Restructure_Segmented();
 
-            if (p1.abmil.getFileInputNameStatus() == false)
+            if (owner.abmil.getFileInputNameStatus() == false)
                 return;
 
             step11_print_Segmented();
-            p1.abmil.setFileInputNameStatus(true);
+            owner.abmil.setFileInputNameStatus(true);
 
             // The list is handed over only after every step has kept the status true.
-            p1.abmil.setFileInputList(blocks);
+            owner.abmil.setFileInputList(blocks);
         }
 
         /// <summary>
@@ -94,8 +94,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (sKeySegment1 == null)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
             // After Trim, " " and "  " cannot occur; "nullnull" is rejected as empty.
             if (sKeySegment1.CompareTo("") == 0 ||
@@ -104,8 +104,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 sKeySegment1.CompareTo("nullnull") == 0 ||
                 sKeySegment1.Length == 0)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
         }
 
@@ -139,8 +139,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (System.IO.File.Exists(sTmp) == false)
             {
-                p1.abmil.setFileInputNameStatus(false);
-                p1.ftbConsole.setText("Selected input file does not exist!\n");
+                owner.abmil.setFileInputNameStatus(false);
+                owner.ftbConsole.setText("Selected input file does not exist!\n");
             }
         }
 
@@ -150,9 +150,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="sTmp"></param>
         void step5(string sTmp)
         {
-            p1.abmil.setFileInputName(sTmp);
-            p1.abmil.setFileInputNameStatus(true);
-            p1.ftbConsole.setText("Set input file.\n");
+            owner.abmil.setFileInputName(sTmp);
+            owner.abmil.setFileInputNameStatus(true);
+            owner.ftbConsole.setText("Set input file.\n");
         }
     }
 }

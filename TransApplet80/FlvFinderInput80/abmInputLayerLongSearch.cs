@@ -9,11 +9,11 @@ namespace Peldador.TransApplet80.FlvFinderInput80
     /// </summary>
     class abmInputLayerLongSearch
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
-        public abmInputLayerLongSearch(FlvFinderInput80 a1)
+        public abmInputLayerLongSearch(FlvFinderInput80 owner1)
         {
-            p1 = a1;
+            owner = owner1;
         }
 
         /// <summary>
@@ -22,40 +22,40 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// </summary>
         public void setLongSearchDir(string sDir1)
         {
-            p1.abmil.setLongSearchDirNameStatus(false);
+            owner.abmil.setLongSearchDirNameStatus(false);
 
             // Trim throws if the argument is null, as in abmInputLayerSearch.
             string sTmp = sDir1.Trim();
             if (sTmp.Length == 0)
             {
-                p1.ftbConsole.setText("Selected search is empty!\n");
+                owner.ftbConsole.setText("Selected search is empty!\n");
                 return;
             }
 
             // A leading ".\" is taken from the current directory, by the search layer's own step.
-            sTmp = p1.abmil.abmsr.step3(sTmp);
+            sTmp = owner.abmil.abmsr.step3(sTmp);
 
             if (!Directory.Exists(sTmp))
             {
-                p1.ftbConsole.setText("Selected directory does not exist!\n");
+                owner.ftbConsole.setText("Selected directory does not exist!\n");
                 return;
             }
 
             string[] dirs = new[] { sTmp }.Concat(Directory.GetDirectories(sTmp, "*", SearchOption.AllDirectories)).ToArray();
-            string[][] lists = dirs.Select(d => Directory.GetFiles(d).Where(p1.abmif.imageStatus).ToArray()).ToArray();
-            string[] all = p1.abmil.getListCollaped(lists);
+            string[][] lists = dirs.Select(d => Directory.GetFiles(d).Where(owner.abmif.imageStatus).ToArray()).ToArray();
+            string[] all = owner.abmil.getListCollaped(lists);
             if (all.Length == 0)
             {
-                p1.ftbConsole.setText("Search folder contains 0 images!\n");
+                owner.ftbConsole.setText("Search folder contains 0 images!\n");
                 return;
             }
 
-            p1.abmil.setLongSearchDirName(sTmp);
-            p1.abmil.setLongSearchDirList(dirs);
-            p1.abmil.setLongSeachDirFileList(lists);
-            p1.abmil.setLongSeachDirFileListCollaped(all);
-            p1.abmil.setLongSearchDirNameStatus(true);
-            p1.ftbConsole.setText("Set long search directory.\n");
+            owner.abmil.setLongSearchDirName(sTmp);
+            owner.abmil.setLongSearchDirList(dirs);
+            owner.abmil.setLongSeachDirFileList(lists);
+            owner.abmil.setLongSeachDirFileListCollaped(all);
+            owner.abmil.setLongSearchDirNameStatus(true);
+            owner.ftbConsole.setText("Set long search directory.\n");
         }
     }
 }

@@ -5,11 +5,11 @@ namespace Peldador.TransApplet80.FlvFinderInput80
     /// </summary>
     class abmInputLayerPathNameIDXYWH : pathNameIDXYWH1
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
-        public abmInputLayerPathNameIDXYWH(FlvFinderInput80 a1)
+        public abmInputLayerPathNameIDXYWH(FlvFinderInput80 owner1)
         {
-            p1 = a1;
+            owner = owner1;
         }
     }
 }

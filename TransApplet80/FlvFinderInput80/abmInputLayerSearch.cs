@@ -5,15 +5,15 @@ namespace Peldador.TransApplet80.FlvFinderInput80
 {
     class abmInputLayerSearch
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
         /// <summary>
         /// This constructor defines the Parent object.
         /// </summary>
-        /// <param name="a1"></param>
-        public abmInputLayerSearch(FlvFinderInput80 a1)
+        /// <param name="owner1"></param>
+        public abmInputLayerSearch(FlvFinderInput80 owner1)
         {
-            p1 = a1;
+            owner = owner1;
         }
 
         /// <summary>
@@ -22,21 +22,21 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         public void setSearchDir(string sKeySegment1)
         {
             // Status starts true so each step can only clear it; the early returns read this flag.
-            p1.abmil.setSearchDirNameStatus(true);
-            p1.abmil.setSearchDirPointer(0);
+            owner.abmil.setSearchDirNameStatus(true);
+            owner.abmil.setSearchDirPointer(0);
 
             // Trim throws if the argument is null before step2 can test for null.
             string sTmp = sKeySegment1.Trim();
 
             step2(sTmp);
-            if (p1.abmil.getSearchDirNameStatus() == false)
+            if (owner.abmil.getSearchDirNameStatus() == false)
                 return;
 
             sTmp = step3(sTmp);
             // A directory ending in a separator still passes Directory.Exists.
             step4(sTmp);
 
-            if (p1.abmil.getSearchDirNameStatus() == false)
+            if (owner.abmil.getSearchDirNameStatus() == false)
                 return;
 
             // The name is stored before the folder contents are checked, so it stays set even if
@@ -44,7 +44,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             step5(sTmp);
             // step6 stores the unfiltered file list; step7 replaces it with the filtered one.
             step6(sTmp);
-            if (p1.abmil.getSearchDirNameStatus() == false)
+            if (owner.abmil.getSearchDirNameStatus() == false)
                 return;
 
             step7(sTmp);
@@ -58,8 +58,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (sKeySegment1 == null)
             {
-                p1.abmil.setSearchDirNameStatus(false);
-                p1.ftbConsole.setText("Selected search is empty!\n");
+                owner.abmil.setSearchDirNameStatus(false);
+                owner.ftbConsole.setText("Selected search is empty!\n");
             }
             if (sKeySegment1.CompareTo("") == 0 ||
                 sKeySegment1.CompareTo(" ") == 0 ||
@@ -67,10 +67,10 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 sKeySegment1.CompareTo("nullnull") == 0 ||
                 sKeySegment1.Length == 0)
             {
-                p1.abmil.setSearchDirNameStatus(false);
+                owner.abmil.setSearchDirNameStatus(false);
                 // This message names the training image although the search directory is being
                 // checked.
-                p1.ftbConsole.setText("Selected training image is empty!\n");
+                owner.ftbConsole.setText("Selected training image is empty!\n");
             }
         }
 
@@ -102,8 +102,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (System.IO.Directory.Exists(sTmp) == false)
             {
-                p1.abmil.setSearchDirNameStatus(false);
-                p1.ftbConsole.setText("Selected directory does not exist!\n");
+                owner.abmil.setSearchDirNameStatus(false);
+                owner.ftbConsole.setText("Selected directory does not exist!\n");
             }
         }
 
@@ -113,9 +113,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="sTmp"></param>
         void step5(string sTmp)
         {
-            p1.abmil.setSearchDirName(sTmp);
-            p1.abmil.setSearchDirNameStatus(true);
-            p1.ftbConsole.setText("Set search directory.\n");
+            owner.abmil.setSearchDirName(sTmp);
+            owner.abmil.setSearchDirNameStatus(true);
+            owner.ftbConsole.setText("Set search directory.\n");
         }
 
         /// <summary>
@@ -128,11 +128,11 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             string[] sList = System.IO.Directory.GetFiles(sTmp);
             if (sList.Length == 0)
             {
-                p1.abmil.setSearchDirNameStatus(false);
-                p1.ftbConsole.setText("Search folder contains 0 images!\n");
+                owner.abmil.setSearchDirNameStatus(false);
+                owner.ftbConsole.setText("Search folder contains 0 images!\n");
                 return;
             }
-            p1.abmil.setSeachDirList(sList);
+            owner.abmil.setSeachDirList(sList);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         bool checkFile(string sTmp)
         {
             // Only the file extension is checked; the content is not read.
-            if (p1.abmif.imageStatus(sTmp) == false)
+            if (owner.abmif.imageStatus(sTmp) == false)
             {
                 return false;
             }
@@ -174,8 +174,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             }
             if (i1 == 0)
             {
-                p1.abmil.setSearchDirNameStatus(false);
-                p1.ftbConsole.setText("Search folder contains 0 images!\n");
+                owner.abmil.setSearchDirNameStatus(false);
+                owner.ftbConsole.setText("Search folder contains 0 images!\n");
                 return;
             }
 
@@ -192,7 +192,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                     i1 = i1 + 1;
                 }       
             }
-            p1.abmil.setSeachDirList(sL2);
+            owner.abmil.setSeachDirList(sL2);
         }
     }
 }

@@ -5,15 +5,15 @@ namespace Peldador.TransApplet80.FlvFinderInput80
 {
     class abmInputLayerTrain
     {
-        FlvFinderInput80 p1;
+        FlvFinderInput80 owner;
 
         /// <summary>
         /// This constructor defines the Parent object.
         /// </summary>
-        /// <param name="a1"></param>
-        public abmInputLayerTrain(FlvFinderInput80 a1)
+        /// <param name="owner1"></param>
+        public abmInputLayerTrain(FlvFinderInput80 owner1)
         {
-            p1 = a1;
+            owner = owner1;
         }
 
         /// <summary>
@@ -22,13 +22,13 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         public void setKeySegment(string sKeySegment1)
         {
             // Status starts true so each step can only clear it.
-            p1.abmil.setTrainFileNameStatus(true);
+            owner.abmil.setTrainFileNameStatus(true);
 
             // Trim throws if the argument is null before step2 can test for null.
             string sTmp = sKeySegment1.Trim();
 
             step2(sTmp);
-            if (p1.abmil.getTrainFileNameStatus() == false)
+            if (owner.abmil.getTrainFileNameStatus() == false)
                 return;
 
             sTmp = step3(sTmp);
@@ -36,7 +36,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
             // "does not exist" message.
             step4(sTmp);
 
-            if (p1.abmil.getTrainFileNameStatus() == false)
+            if (owner.abmil.getTrainFileNameStatus() == false)
                 return;
 
             // The name is stored only when both the extension and existence checks passed.
@@ -51,8 +51,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         {
             if (sKeySegment1 == null)
             {
-                p1.abmil.setTrainFileNameStatus(false);
-                p1.ftbConsole.setText("Selected training image is empty!\n");
+                owner.abmil.setTrainFileNameStatus(false);
+                owner.ftbConsole.setText("Selected training image is empty!\n");
             }
             if (sKeySegment1.CompareTo("") == 0 ||
                 sKeySegment1.CompareTo(" ") == 0 ||
@@ -60,8 +60,8 @@ namespace Peldador.TransApplet80.FlvFinderInput80
                 sKeySegment1.CompareTo("nullnull") == 0 ||
                 sKeySegment1.Length == 0)
             {
-                p1.abmil.setTrainFileNameStatus(false);
-                p1.ftbConsole.setText("Selected training image is empty!\n");
+                owner.abmil.setTrainFileNameStatus(false);
+                owner.ftbConsole.setText("Selected training image is empty!\n");
             }
         }
 
@@ -95,16 +95,16 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         void step4(string sTmp)
         {
             // Only the extension is checked, so only ".flv" counts as an image here.
-            if (p1.abmif.imageStatus(sTmp) == false)
+            if (owner.abmif.imageStatus(sTmp) == false)
             {
-                p1.abmil.setTrainFileNameStatus(false);
-                p1.ftbConsole.setText("Selected file is not an image!\n");
+                owner.abmil.setTrainFileNameStatus(false);
+                owner.ftbConsole.setText("Selected file is not an image!\n");
             }
             //
             if (System.IO.File.Exists(sTmp) == false)
             {
-                p1.abmil.setTrainFileNameStatus(false);
-                p1.ftbConsole.setText("Selected training image does not exist!\n");
+                owner.abmil.setTrainFileNameStatus(false);
+                owner.ftbConsole.setText("Selected training image does not exist!\n");
             }
         }
 
@@ -114,9 +114,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="sTmp"></param>
         void step5(string sTmp)
         {
-            p1.abmil.setTrainFileName(sTmp);
-            p1.abmil.setTrainFileNameStatus(true);
-            p1.ftbConsole.setText("Set training image.\n");
+            owner.abmil.setTrainFileName(sTmp);
+            owner.abmil.setTrainFileNameStatus(true);
+            owner.ftbConsole.setText("Set training image.\n");
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
 
         string noFile = "NoFile";
 
-        string messsge = "";
+        string message = "";
         
         /// <summary>
         /// The constructor 
@@ -256,7 +256,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <summary>
         /// rtrn description
         /// </summary>
-        public int geX()
+        public int getX()
         {
             return x;
         }
@@ -322,7 +322,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="s"></param>
         private void appendText(string s)
         {
-            messsge= s;
+            message= s;
         }
         /// <summary>
         /// rtrn description
@@ -330,7 +330,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="s"></param>
         private void setText(string s)
         {
-            messsge= s;
+            message= s;
         }
     }
 }

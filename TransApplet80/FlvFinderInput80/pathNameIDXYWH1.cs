@@ -23,7 +23,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         string h = "0";
         string line = "";
         string noFile = "NoFile";
-        string messsge = "";
+        string message = "";
 
         public pathNameIDXYWH1()
         {
@@ -141,7 +141,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// rtrn description
         /// </summary>
         /// <returns></returns>
-        protected string geX()
+        protected string getX()
         {
             return x;
         }
@@ -214,7 +214,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="s"></param>
         private void appendText(string s)
         {
-            messsge= s;
+            message= s;
         }
         /// <summary>
         /// rtrn description
@@ -222,7 +222,7 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// <param name="s"></param>
         private void setText(string s)
         {
-            messsge= s;
+            message= s;
         }
 
     }
