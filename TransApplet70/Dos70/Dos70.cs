@@ -174,11 +174,7 @@ namespace Peldador.TransApplet70.Dos70
 		/// </summary>
 		public bool ImageFinderForDos(int i){
 			
-			// This local hides the status field, so a failure here never changes the field.
-			bool status = true;
-			
-			status = open(i);
-			if (!status) {
+			if (!open(i)) {
 					return false;
 			}
 			

@@ -102,15 +102,10 @@ namespace Peldador.TransApplet70.MatchingEngine70
             meLayer = new MatchingEngineLayer(this);
         }
 
-        //  abmSignature.java
-
         public string[] getNeuralFilterNames()
         {
             return this.meLayer.NeuralFilterNames;
         }
-
-        // abmSignature.java
-        #region abmSignature.java
 
         //  12/20/2009
         public int getLowCut() { return this.meLayer.getLowCut(); }
@@ -238,9 +233,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
             output = meLayer.getOutput();
             // Returns a sorted copy instead of the raw layer output.
-            Results_1N out2 = output.sort();
-
-            return out2;
+            return output.sort();
         }
 
 
@@ -263,10 +256,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
             }
 
             output = meLayer.getOutput();
-            output = meLayer.getOutput();
-            Results_1N out2 = output.sort();
-
-            return out2;
+            return output.sort();
         }
 
         public bool findMatchNM(
@@ -285,11 +275,6 @@ namespace Peldador.TransApplet70.MatchingEngine70
             return meLayer.findMatchNM(a1, l, b1);
         }
 
-        #endregion abmSignature.java
-
-
-        #region abmSignature.java / MessageWindow.java
-
         public bool IsWindowsVersion
         {
             get { return msg.IsWindowsVersion; }
@@ -307,7 +292,6 @@ namespace Peldador.TransApplet70.MatchingEngine70
         {
             msg.setText(s);
         }
-        #endregion
     }
     //  End of Class
 }

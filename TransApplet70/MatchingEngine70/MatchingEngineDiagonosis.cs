@@ -107,9 +107,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
 			// Reads the fields imgSig1 and imgSig2 rather than the parameters, so it relies on the
 			// public overload having set them. Diagnosis always uses level 1.
-			long matchingScore = 0;
-
-			matchingScore = mr.findMatch11_Diagnosis (imgSig1, imgSig2, 1);
+			long matchingScore = mr.findMatch11_Diagnosis (imgSig1, imgSig2, 1);
 			// Zero and negative results, including error codes, are both reported as 0, so a
 			// failure cannot be told apart from no match.
 			if (matchingScore > 0)

@@ -206,8 +206,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 			{
 				if ( null==engine )				return false;
 				if ( null==engine.nfTraining )			return false;
-				bool bRet = engine.nfTraining.isTrained();
-				return bRet;
+				return engine.nfTraining.isTrained();
 			}
 			catch(Exception ex)
 			{

@@ -392,9 +392,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     return -1;
                 }
 
-                long matchingscore = 0;
-                matchingscore = compareRecord_Diagnosis(c1_0, c2, iLevel);
-                return matchingscore;
+                return compareRecord_Diagnosis(c1_0, c2, iLevel);
             }
             catch (Exception e)
             {

@@ -138,7 +138,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     {
                         // The product is widened to long so a large sum times 100 cannot overflow.
                         // For example, a sum of 380028 becomes 50.
-                        sum = (int)((long)sum * 100/(long) MaxScore);
+                        sum = (int)((long)sum * 100 / MaxScore);
                     }
                     if (sum > 100)
                     {
@@ -154,7 +154,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                     MaxScore = getMaxScore(M, c1, bound, abmtga);
                     if (MaxScore > 0)
                     {
-                        sum = (int)((long)sum * 100 / (long)MaxScore);
+                        sum = (int)((long)sum * 100 / MaxScore);
                     }
                     if (sum > 100)
                     {
@@ -194,19 +194,19 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
         private int TNSScore_low(int x)
         {
-            double dblactual = 0 + (double)(Threshold_lower_required) / (double)(Threshold_lower_Actual) * (double) x;
+            double dblactual = 0 + (double)Threshold_lower_required / Threshold_lower_Actual * x;
             return (int)dblactual;
         }
 
         private int TNSScore_middle(int x)
         {
-            double dblactual = Threshold_lower_required + ((double)(Threshold_upper_Required-Threshold_lower_required) /(double) (Threshold_upper_Actual - Threshold_lower_Actual) * (x - Threshold_lower_Actual));
+            double dblactual = Threshold_lower_required + ((double)(Threshold_upper_Required-Threshold_lower_required) / (Threshold_upper_Actual - Threshold_lower_Actual) * (x - Threshold_lower_Actual));
             return (int)dblactual;
         }
 
         private int TNSScore_high(int x)
         {
-            double dblactual = Threshold_upper_Required + ((double)(100-Threshold_upper_Required)/(double)(100-Threshold_upper_Actual) * (x - Threshold_upper_Actual));
+            double dblactual = Threshold_upper_Required + ((double)(100-Threshold_upper_Required) / (100-Threshold_upper_Actual) * (x - Threshold_upper_Actual));
             return (int)dblactual;
         }
 

@@ -140,8 +140,7 @@ public class MatchingEngineBF : I_MatchingEngineBF
         b = meLayer.getOutput();
         // Results are sorted only when matching succeeds; the failure path returns the unsorted
         // empty result.
-        Results_1N.Results_1N d = b.sort();
-        return d;
+        return b.sort();
     }
 
     public Results_1N.Results_1N findMatch_BF(ImageSignature sig)
@@ -154,8 +153,7 @@ public class MatchingEngineBF : I_MatchingEngineBF
         bool c = meLayer.findMatch(sig);
         if (!c) return b;
         b = meLayer.getOutput();
-        Results_1N.Results_1N d = b.sort();
-        return d;
+        return b.sort();
     }
 
     public bool findMatchNM(string a1, string a2, string b1)

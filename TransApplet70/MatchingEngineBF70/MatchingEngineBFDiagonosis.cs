@@ -95,10 +95,9 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
    }//end of runDiagnasis
 
    private int runDiagonosis(ImageSignature i1, ImageSignature i2) {
-      Int64 iRet = 0;
       // Reads the imgSig1 and imgSig2 fields rather than the i1 and i2 parameters, so it depends
       // on the bitmap overload having just set them.
-      iRet = mr.findMatch11_Diagnosis(imgSig1, imgSig2, 1);
+      long iRet = mr.findMatch11_Diagnosis(imgSig1, imgSig2, 1);
       // Zero and negative matcher results both become 0, which keeps them apart from the -1 to -4
       // error codes.
       if (iRet > 0){

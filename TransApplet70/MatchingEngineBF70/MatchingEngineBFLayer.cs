@@ -414,9 +414,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             {
                 appendText("Please train the BioFilter!\n");
 
-                l = -1;
-
-                return l;
+                return -1;
             }
 
             try
@@ -428,9 +426,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
             {
                 appendText(e.ToString() + "\n");
 
-                l = -1;
-
-                return l;
+                return -1;
             }
 
             return l;

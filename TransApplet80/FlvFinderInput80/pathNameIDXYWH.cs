@@ -235,9 +235,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         void init()
         {
             fileExist = false;
-            path = "NoFile";
-            name = "NoFile";
-            absolutePath = "NoFile";
+            path = noFile;
+            name = noFile;
+            absolutePath = noFile;
             ID= "NA";
             x = 0;
             y = 0;

@@ -34,9 +34,9 @@ namespace Peldador.TransApplet80.FlvFinderInput80
         /// </summary>
         private void init()
         {
-            path = "NoFile";
-            name = "NoFile";
-            absolutePath = "NoFile";
+            path = noFile;
+            name = noFile;
+            absolutePath = noFile;
             ID = "NA";
             x = "0";
             y = "0";
