@@ -777,7 +777,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		
 		/*	display text functions 	*/
 
-		internal void appendText1(String s)
+		internal void printPath(String s)
 		{
             abmf.print(s);
             abmf1.print(getHtmlString1(s));
@@ -787,7 +787,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 		/// Writes the same raw text to all three listings, e.g. scores and totals, without HTML
 		/// wrapping.
 		/// </summary>
-		internal void appendText2(String s)
+		internal void printText(String s)
 		{
             abmf.print(s);
             abmf1.print(s);

@@ -162,7 +162,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
 				int sum=0;
 				int k;
 		
-				appendText1 (x.getDir() + x.getFileName());
+				printPath (x.getDir() + x.getFileName());
 		
 				int i1 = a2_y.getN();
 		
@@ -182,16 +182,16 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
                         if (score >= engine.getThreshold())
 						{
-							appendText1 (y.getDir() + y.getFileName());
+							printPath (y.getDir() + y.getFileName());
 							// Computes the score a second time just to print it. If the scorer
 							// changes state, the printed value could differ from the one tested.
-							appendText2 ("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
+							printText ("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
 						}
 					}
 			
 				}
 				countsum += sum;
-				appendText1 ("");
+				printPath ("");
 
 				return true;
 			}
@@ -236,7 +236,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 return false;
             }
 
-            appendText2("Total Number of Matches = " + countsum);
+            printText("Total Number of Matches = " + countsum);
             return true;
         }
 
@@ -362,7 +362,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 return false;
             }
 
-            appendText2("Total Number of Matches = " + countsum);
+            printText("Total Number of Matches = " + countsum);
             return true;
         }
 
@@ -377,7 +377,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 abmBioLayerBioTemplate y;
                 int sum = 0;
 
-                appendText1(x.getDir() + x.getFileName());
+                printPath(x.getDir() + x.getFileName());
 
                 // Rewinds a2 for every query record, since the previous inner loop left it at the
                 // end.
@@ -398,8 +398,8 @@ namespace Peldador.TransApplet70.MatchingEngine70
 
                         if (score >= engine.getThreshold())
                         {
-                            appendText1(y.getDir() + y.getFileName());
-                            appendText2("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
+                            printPath(y.getDir() + y.getFileName());
+                            printText("" + engine.meLayer.abmbilnsc.getScore(x, y, bound, abmtga));
                         }
                     }
                     k++;
@@ -407,7 +407,7 @@ namespace Peldador.TransApplet70.MatchingEngine70
                 }
 
                 countsum += sum;
-                appendText1("");
+                printPath("");
 
                 return true;
             }

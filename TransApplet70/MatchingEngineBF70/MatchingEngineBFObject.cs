@@ -650,7 +650,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                     counter = 0;
 
-                    appendText1(x.getDir() + x.getFileName() + c + "\n");
+                    printPath(x.getDir() + x.getFileName() + c + "\n");
 
                     for (b = 0; b < m; b++)
                     {
@@ -663,7 +663,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                             if (matchingScore >= engine.getThreshold())
                             {
                                 counter++;
-                                appendText1(temp.getDir() + temp.getFileName());
+                                printPath(temp.getDir() + temp.getFileName());
                                 matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
                             }
                         }
@@ -688,7 +688,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                                 if (matchingScore >= engine.getThreshold())
                                 {
                                     counter++;
-                                    appendText1(temp.getDir() + temp.getFileName());
+                                    printPath(temp.getDir() + temp.getFileName());
                                     matchingScore = engine.meLayer.abmbilnsc.getScore(x, temp, bound);
                                 }
                             }
@@ -697,7 +697,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
 
                     sum += counter;
 
-                    appendText1("");
+                    printPath("");
                 }
             }
             catch
@@ -709,7 +709,7 @@ namespace Peldador.TransApplet70.MatchingEngineBF70
                 return false;
             }
 
-            appendText1("Total Number of Matches = " + sum);
+            printPath("Total Number of Matches = " + sum);
 
             return true;
         }

@@ -42,7 +42,7 @@ public class MatchingEngineBFObjectData
         engine = engine1;
         me = engine.meLayer;
         // abmf gets plain paths and scores, abmf1 gets HTML links, and abmf2 gets HTML links with
-        // inline images; see appendText1.
+        // inline images; see printPath.
         output = new Results_1N.Results_1N(engine1.display);
         abmf = new abmFile(engine1.msg); // write all the log information
         abmf1 = new abmFile(engine1.msg); // write the match result 
@@ -466,17 +466,17 @@ public class MatchingEngineBFObjectData
     }
 
     /// <summary>
-    /// Paths are written in plain form to abmf and as HTML to abmf1 and abmf2. appendText2 writes
+    /// Paths are written in plain form to abmf and as HTML to abmf1 and abmf2. printText writes
     /// the same raw text to all three.
     /// </summary>
-    internal void appendText1(string s)
+    internal void printPath(string s)
     {
         abmf.print(s);
         abmf1.print(getHtmlString1(s));
         abmf2.print(getHtmlString2(s));
     }
 
-    internal void appendText2(string s)
+    internal void printText(string s)
     {
         abmf.print(s);
         abmf1.print(s);

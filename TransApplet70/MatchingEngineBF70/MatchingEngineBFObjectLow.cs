@@ -109,7 +109,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             abmBioLayerBioTemplate x1;
             int matchedNum = 0; //  count how many are matched..
 
-            appendText1(x.getDir() + x.getFileName());
+            printPath(x.getDir() + x.getFileName());
             for (int sz = a2_y.getN(), j = 0; j <= sz - 1; j++)
             {
                 x1 = a2_y.get(j);
@@ -119,15 +119,15 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
                     if (S1 >= engine.getThreshold())
                     {
                         matchedNum++;
-                        appendText1(x1.getDir() + x1.getFileName());
-                        appendText2("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
+                        printPath(x1.getDir() + x1.getFileName());
+                        printText("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
                     }
                 }
             }
             // countsum adds up matches over all queries in one run and is reset at the start of
             // each run.
             countsum = countsum + matchedNum;
-            appendText1("");
+            printPath("");
             return true;
         }
         catch (Exception ie)
@@ -162,7 +162,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             return false;
         }
 
-        appendText2("Total Number of Matches = " + countsum);
+        printText("Total Number of Matches = " + countsum);
         return true;
     }
 
@@ -255,7 +255,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             return false;
         }
 
-        appendText2("Total Number of Matches = " + countsum);
+        printText("Total Number of Matches = " + countsum);
         return true;
     }
 
@@ -266,7 +266,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
             abmBioLayerBioTemplate x1;
             int matchedNum = 0; //  count how many are matched..
 
-            appendText1(x.getDir() + x.getFileName());
+            printPath(x.getDir() + x.getFileName());
             // The inner list is reset for every outer item; without this, only the first query
             // would see any candidates.
             a2_list.Reset();
@@ -280,8 +280,8 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
                     if (S1 >= engine.getThreshold())
                     {
                         matchedNum++;
-                        appendText1(x1.getDir() + x1.getFileName());
-                        appendText2("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
+                        printPath(x1.getDir() + x1.getFileName());
+                        printText("" + engine.meLayer.abmbilnsc.getScore(x, x1, bound));
                     }
                 }
                 // j is counted but never used.
@@ -289,7 +289,7 @@ public class MatchingEngineBFObjectLow : MatchingEngineBFObjectData
                 a2_list.Advance();
             }
             countsum = countsum + matchedNum;
-            appendText1("");
+            printPath("");
             return true;
         }
         catch (Exception ie)
